@@ -627,6 +627,42 @@ namespace CashFlowPlanner {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Three Weeks.
+        /// </summary>
+        public static string STR_PeriodThreeWeeks {
+            get {
+                return ResourceManager.GetString("STR_PeriodThreeWeeks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Four Weeks.
+        /// </summary>
+        public static string STR_PeriodFourWeeks {
+            get {
+                return ResourceManager.GetString("STR_PeriodFourWeeks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Half Year.
+        /// </summary>
+        public static string STR_PeriodHalfYear {
+            get {
+                return ResourceManager.GetString("STR_PeriodHalfYear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Year.
+        /// </summary>
+        public static string STR_PeriodYear {
+            get {
+                return ResourceManager.GetString("STR_PeriodYear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Future Events Created:.
         /// </summary>
         public static string STR_Rec_CreatedEvents {
@@ -645,12 +681,12 @@ namespace CashFlowPlanner {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ID: {0}, Type: &quot;{1}&quot;, Amount: {2}.
+        ///   Looks up a localized string similar to {0} {1} ({2}), Amount: {3:N2}.
         /// </summary>
         public static string STR_Rec_DetailsFormat {
             get {
-                // Takes three format arguments in this order: {0} for the id, {1} for the type
-                // name, {2} for the amount.
+                // Takes four format arguments in this order: {0} for the phrase, {1} for the count,
+                // {2} for the dates, {3} for the amount.
                 return ResourceManager.GetString("STR_Rec_DetailsFormat", resourceCulture);
             }
         }

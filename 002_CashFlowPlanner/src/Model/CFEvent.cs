@@ -33,6 +33,10 @@ namespace CashFlowPlanner.Model {
             allPeriods[(int)CFPeriod.Month] = CultResources.STR_PeriodMonth;
             allPeriods[(int)CFPeriod.TwoMonths] = CultResources.STR_PeriodTwoMonths;
             allPeriods[(int)CFPeriod.Quarter] = CultResources.STR_PeriodQuarter;
+            allPeriods[(int)CFPeriod.ThreeWeeks] = CultResources.STR_PeriodThreeWeeks;
+            allPeriods[(int)CFPeriod.FourWeeks] = CultResources.STR_PeriodFourWeeks;
+            allPeriods[(int)CFPeriod.HalfYear] = CultResources.STR_PeriodHalfYear;
+            allPeriods[(int)CFPeriod.Year] = CultResources.STR_PeriodYear;
         }
         
         public static string AsString(CFPeriod period) {
@@ -50,11 +54,11 @@ namespace CashFlowPlanner.Model {
         }
 
         public static bool IsWeekPeriod(CFPeriod period) {
-            return (period == CFPeriod.Week || period == CFPeriod.TwoWeeks);
+            return (period == CFPeriod.Week || period == CFPeriod.TwoWeeks || period == CFPeriod.ThreeWeeks || period == CFPeriod.FourWeeks);
         }
 
         public static bool IsMonthPeriod(CFPeriod period) {
-            return (period == CFPeriod.Month || period == CFPeriod.TwoMonths || period == CFPeriod.Quarter);
+            return (period == CFPeriod.Month || period == CFPeriod.TwoMonths || period == CFPeriod.Quarter || period == CFPeriod.HalfYear || period == CFPeriod.Year);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 
 using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
+using DateUtil = CashFlowPlanner.Utils.DateUtil;
 
 
 namespace CashFlowPlanner.Stats

@@ -1,6 +1,7 @@
 using System;
 using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
+using DateUtil = CashFlowPlanner.Utils.DateUtil;
 using CashFlowPlanner.Utils.UIWrappers;
 
 namespace CashFlowPlanner.UILogic
