@@ -128,5 +128,34 @@ namespace CashFlowPlanner.Model {
 	    m_Events.Remove(anEvent);
 	}
 
+	/// <summary>
+	/// Describes what saving will do. A new event (i_original null) previews up to 12 dates; an
+	/// edited one lists its existing and passed entries, then the removal and, unless deleting,
+	/// the re-creation.
+	/// </summary>
+	public static string GetCorrectDetails(CFRecurrent i_original, CFRecurrent i_edited, bool i_onlyFuture, bool i_delete) {
+	    int num;
+	    string dates;
+	    double amount;
+	    if (i_original == null) {
+		i_edited.PreviewPropagateInsert(out num, out dates, out amount, i_onlyFuture, 12);
+		return detailsLine(CultResources.STR_Rec_EventsToCreate, num, dates, amount);
+	    }
+	    i_original.PreviewAllEvents(out num, out dates, out amount, 2);
+	    string details = detailsLine(CultResources.STR_Rec_CreatedEvents, num, dates, amount);
+	    i_original.PreviewPassedEvents(out num, out dates, out amount, 2);
+	    details += detailsLine(CultResources.STR_Rec_PassedEvents, num, dates, amount);
+	    i_original.PreviewPropagateRemove(out num, out dates, out amount, i_onlyFuture, 2);
+	    if (i_delete)
+		return details + detailsLine(CultResources.STR_Rec_EventsToDelete, num, dates, amount);
+	    details += detailsLine(CultResources.STR_Rec_EventsToDiscard, num, dates, amount);
+	    i_edited.PreviewPropagateInsert(out num, out dates, out amount, i_onlyFuture, 2);
+	    return details + detailsLine(CultResources.STR_Rec_EventsToReCreate, num, dates, amount);
+	}
+
+	private static string detailsLine(string i_firstPhrase, int i_num, string i_dates, double i_amount) {
+	    return String.Format(CultResources.STR_Rec_DetailsFormat, i_firstPhrase, i_num, i_dates, i_amount) + Environment.NewLine;
+	}
+
     }
 }
