@@ -54,6 +54,7 @@ namespace CashFlowPlanner.Model
 		public void AwakeAfterRead()
 		{
 			m_FilteredList = new CFFilteredEventList();
+			m_Filter.AwakeAfterRead();
 			m_FilteredList.Filter = m_Filter;
 			m_FilteredList.InitFromList(m_Events);
 			foreach (CFEvent ev in m_Events)

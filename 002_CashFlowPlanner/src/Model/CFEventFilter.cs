@@ -120,6 +120,7 @@ namespace CashFlowPlanner.Model
 		public void AddEventType(CFDirection i_dir, CFEventType i_etype)
 		{
 			SelEventTypes(i_dir)[i_etype.Name] = i_etype;
+			followName(i_etype);
 			changed();
 		}
 
@@ -132,7 +133,43 @@ namespace CashFlowPlanner.Model
 		public void AddAllEventTypes(CFDirection i_dir)
 		{
 			foreach (CFEventType etype in m_EventTypeList.EventTypes(i_dir))
+			{
 				SelEventTypes(i_dir)[etype.Name] = etype;
+				followName(etype);
+			}
+			changed();
+		}
+
+		/// <summary>
+		/// Follows again the renaming of the selected types, which files do not keep.
+		/// </summary>
+		internal void AwakeAfterRead()
+		{
+			foreach (Dictionary<string, CFEventType> sel in new[] { m_SelIncomeEventTypes, m_SelExpenseEventTypes })
+				foreach (CFEventType etype in sel.Values)
+					followName(etype);
+		}
+
+		private void followName(CFEventType i_etype)
+		{
+			i_etype.EventTypeChanged -= typeRenamed;
+			i_etype.EventTypeChanged += typeRenamed;
+		}
+
+		/// <summary>
+		/// The selection is keyed by name, so a selected type that is renamed moves to its new name.
+		/// </summary>
+		private void typeRenamed(string i_oldName, CFEventType i_etype)
+		{
+			foreach (Dictionary<string, CFEventType> sel in new[] { m_SelIncomeEventTypes, m_SelExpenseEventTypes })
+			{
+				CFEventType selected;
+				if (sel.TryGetValue(i_oldName, out selected) && selected == i_etype)
+				{
+					sel.Remove(i_oldName);
+					sel[i_etype.Name] = i_etype;
+				}
+			}
 			changed();
 		}
 

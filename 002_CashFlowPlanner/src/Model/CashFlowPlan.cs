@@ -144,7 +144,10 @@ namespace CashFlowPlanner.Model
 				account.AwakeAfterRead();
 				account.OnCurBalanceChange += setModified;
 			}
+			m_StatsSettings.Filter.AwakeAfterRead();
 			m_TypeList.OnAddEventType += typesChanged;
+			// The statistics have no type choice on the desktop: new types are counted.
+			m_TypeList.OnAddEventType += m_StatsSettings.Filter.AddEventType;
 			m_TypeList.OnDeleteEventType += typesChanged;
 			m_Password.m_OnChange = setModified;
 			m_Modified = modified;

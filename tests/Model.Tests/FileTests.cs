@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using CashFlowPlanner.Model;
+using Xunit;
+
+namespace Model.Tests
+{
+	public class FileTests : PlanTest
+	{
+		string File1 { get { return Path.Combine(Dir, "Plan" + SaverReader.AppDocExtension); } }
+
+		[Fact]
+		public void Job7_SaveAndReadRoundTripAWholePlan()
+		{
+			Add(CFDirection.Income, "Salary", 1000.5, Today.AddDays(-1));
+			CFRecurrent rec = Rec(CFPeriod.Month, Today, Today.AddMonths(2), 300);
+			Plan.AddRecurrent(rec, false, true);
+			Plan.TypeList.GetOrCreateType(CFDirection.Income, "Bonus");
+			Acc.Filter.IsOn = true;
+			Acc.Filter.MinAmount = 400;
+			Plan.StatsSettings.From = new DateTime(2024, 2, 1);
+			string named = null;
+			Plan.OnPlanNameChange += n => named = n;
+			SaverReader.Save(Plan, File1);
+			Assert.Equal("Plan.cyridor", named);
+			Assert.False(Plan.Modified);
+
+			CashFlowPlan back = SaverReader.Read(File1);
+			Assert.Equal(File1, back.FileName);
+			Assert.False(back.Modified);
+			Assert.Equal(Acc.Events.Select(e => e.BalanceDouble), back.MainAccount.Events.Select(e => e.BalanceDouble));
+			CFRecurrent rec2 = back.RecurrentEvents.Single();
+			Assert.Equal(rec2.Events, back.MainAccount.Events.Where(e => e.Recurrent == rec2));
+			Assert.Equal(3, rec2.EventsCount);
+			Assert.Same(back.TypeList.GetOrCreateType(CFDirection.Expense, "Mortgage"), rec2.EventType);
+			Assert.Contains(back.TypeList.IncomeEventTypes, t => t.Name == "Bonus");
+			Assert.True(back.MainAccount.Filter.EqualTo(Acc.Filter));
+			Assert.Equal(2, back.MainAccount.FilteredEvents.Count);
+			Assert.Equal(Plan.StatsSettings.From, back.StatsSettings.From);
+
+			back.TypeList.GetOrCreateType(CFDirection.Income, "Salary").Name = "Pay";
+			back.MainAccount.Filter.MinAmount = 0; // the read plan's views follow changes, renames too
+			Assert.Equal(5, back.MainAccount.FilteredEvents.Count);
+			back.MainAccount.RemoveEvent(back.MainAccount.Events[0], true, false);
+			Assert.True(back.Modified);
+		}
+
+		[Fact]
+		public void Job7_BackupCopyAndRename()
+		{
+			SaverReader.Save(Plan, File1);
+			byte[] first = File.ReadAllBytes(File1);
+			Add(CFDirection.Expense, "Food", 5, Today);
+
+			string cache = Path.Combine(Dir, "cache.tmp");
+			Plan.SaveCopy(cache);
+			Assert.True(Plan.Modified);
+			CashFlowPlan copy = SaverReader.ReadCopy(cache);
+			Assert.Equal(File1, copy.FileName);
+			Assert.Equal(File1, copy.OriginalFileName);
+			Assert.True(copy.Modified);
+			Assert.Equal(2, copy.MainAccount.Events.Count);
+
+			Plan.Save(true);
+			Assert.False(Plan.Modified);
+			Assert.Equal(first, File.ReadAllBytes(File1 + ".bak"));
+			Assert.Equal(2, SaverReader.Read(File1).MainAccount.Events.Count);
+
+			string named = null;
+			Plan.OnPlanNameChange += n => named = n;
+			Plan.Rename("Other");
+			Assert.Equal("Other.cyridor", named);
+			Assert.Equal("Other", Plan.NameNoExt);
+			Assert.True(File.Exists(Path.Combine(Dir, "Other.cyridor")));
+			Assert.False(File.Exists(File1));
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ReadingAFileThatIsNotAPlanThrows(bool otherObject)
+		{
+			using (FileStream stream = File.Create(File1))
+				if (otherObject)
+					new BinaryFormatter().Serialize(stream, "not a plan");
+				else
+					stream.Write(Encoding.ASCII.GetBytes("not a plan"), 0, 10);
+			Assert.ThrowsAny<Exception>(() => SaverReader.Read(File1));
+		}
+
+		[Fact]
+		public void Job8_PasswordIsKeptAcrossFilesAsAHash()
+		{
+			Assert.True(Plan.Password.IsEmpty());
+			Plan.Password.Set("Pa55word");
+			Assert.True(Plan.Modified);
+			Assert.False(Plan.Password.IsEmpty());
+			Assert.False(Plan.Password.Check("pa55word"));
+			SaverReader.Save(Plan, File1);
+			string bytes = BitConverter.ToString(File.ReadAllBytes(File1));
+			Assert.DoesNotContain(BitConverter.ToString(Encoding.UTF8.GetBytes("Pa55word")), bytes);
+			Assert.DoesNotContain(BitConverter.ToString(Encoding.Unicode.GetBytes("Pa55word")), bytes);
+
+			CashFlowPlan back = SaverReader.Read(File1);
+			Assert.True(back.Password.Check("Pa55word"));
+			back.Password.Set("");
+			Assert.True(back.Password.IsEmpty());
+		}
+	}
+}
