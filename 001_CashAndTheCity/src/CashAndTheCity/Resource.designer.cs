@@ -140,6 +140,15 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f020002
 			public const int CYRIDOR_file_small = 2130837506;
 			
+			// aapt resource value: 0x7f02000c
+			public const int appdoc = 2130837516;
+			
+			// aapt resource value: 0x7f02000d
+			public const int cyridor64 = 2130837517;
+			
+			// aapt resource value: 0x7f02000e
+			public const int docfile = 2130837518;
+			
 			// aapt resource value: 0x7f020003
 			public const int file = 2130837507;
 			
@@ -157,6 +166,18 @@ namespace CashAndTheCity {
 			
 			// aapt resource value: 0x7f020008
 			public const int ic_tab_Stats = 2130837512;
+			
+			// aapt resource value: 0x7f02000f
+			public const int ic_tab_events = 2130837519;
+			
+			// aapt resource value: 0x7f020010
+			public const int ic_tab_prefs = 2130837520;
+			
+			// aapt resource value: 0x7f020011
+			public const int ic_tab_recurrent = 2130837521;
+			
+			// aapt resource value: 0x7f020012
+			public const int ic_tab_stats = 2130837522;
 			
 			// aapt resource value: 0x7f020009
 			public const int tab_indicator_v4 = 2130837513;
@@ -183,6 +204,9 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f090002
 			public const int BalanceLabel = 2131296258;
 			
+			// aapt resource value: 0x7f090067
+			public const int CheckPswOKButton = 2131296359;
+			
 			// aapt resource value: 0x7f090000
 			public const int DateLabel = 2131296256;
 			
@@ -195,8 +219,14 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f09002d
 			public const int MinAmountLabel = 2131296301;
 			
+			// aapt resource value: 0x7f090068
+			public const int PeriodSpinner = 2131296360;
+			
 			// aapt resource value: 0x7f09000a
 			public const int PswLabel = 2131296266;
+			
+			// aapt resource value: 0x7f090069
+			public const int RecDetailsView = 2131296361;
 			
 			// aapt resource value: 0x7f090022
 			public const int SearchLabel = 2131296290;
@@ -209,6 +239,30 @@ namespace CashAndTheCity {
 			
 			// aapt resource value: 0x7f090064
 			public const int about = 2131296356;
+			
+			// aapt resource value: 0x7f09006a
+			public const int addEventButton = 2131296362;
+			
+			// aapt resource value: 0x7f09006b
+			public const int addRecurrentButton = 2131296363;
+			
+			// aapt resource value: 0x7f09006c
+			public const int adjustBalanceButton = 2131296364;
+			
+			// aapt resource value: 0x7f09006d
+			public const int adjustmentsCheckBox = 2131296365;
+			
+			// aapt resource value: 0x7f09006e
+			public const int amountEdit = 2131296366;
+			
+			// aapt resource value: 0x7f09006f
+			public const int amountView = 2131296367;
+			
+			// aapt resource value: 0x7f090070
+			public const int balanceEdit = 2131296368;
+			
+			// aapt resource value: 0x7f090071
+			public const int balanceView = 2131296369;
 			
 			// aapt resource value: 0x7f09001f
 			public const int btnAdd = 2131296287;
@@ -303,11 +357,26 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f090033
 			public const int curBalValue = 2131296307;
 			
+			// aapt resource value: 0x7f090072
+			public const int dateBtn = 2131296370;
+			
+			// aapt resource value: 0x7f090073
+			public const int dateView = 2131296371;
+			
+			// aapt resource value: 0x7f090074
+			public const int dayOfWeekView = 2131296372;
+			
 			// aapt resource value: 0x7f090058
 			public const int deleteEvent = 2131296344;
 			
 			// aapt resource value: 0x7f090066
 			public const int deleteRecurrent = 2131296358;
+			
+			// aapt resource value: 0x7f090075
+			public const int descrEdit = 2131296373;
+			
+			// aapt resource value: 0x7f090076
+			public const int descrView = 2131296374;
 			
 			// aapt resource value: 0x7f09000d
 			public const int editAmount = 2131296269;
@@ -357,11 +426,44 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f09001b
 			public const int eventDescr = 2131296283;
 			
+			// aapt resource value: 0x7f090077
+			public const int eventListView = 2131296375;
+			
 			// aapt resource value: 0x7f09001a
 			public const int eventType = 2131296282;
 			
+			// aapt resource value: 0x7f090078
+			public const int eventTypeNameTextView = 2131296376;
+			
+			// aapt resource value: 0x7f090079
+			public const int eventTypeSpinner = 2131296377;
+			
 			// aapt resource value: 0x7f090018
 			public const int eventWeekDay = 2131296280;
+			
+			// aapt resource value: 0x7f09007a
+			public const int events_menu = 2131296378;
+			
+			// aapt resource value: 0x7f09007b
+			public const int expense = 2131296379;
+			
+			// aapt resource value: 0x7f09007c
+			public const int expensesTypeButton = 2131296380;
+			
+			// aapt resource value: 0x7f09007d
+			public const int fileIcon = 2131296381;
+			
+			// aapt resource value: 0x7f09007e
+			public const int fileListView = 2131296382;
+			
+			// aapt resource value: 0x7f09007f
+			public const int fileName = 2131296383;
+			
+			// aapt resource value: 0x7f090080
+			public const int fileNameSaveButton = 2131296384;
+			
+			// aapt resource value: 0x7f090081
+			public const int fileNameText = 2131296385;
 			
 			// aapt resource value: 0x7f090008
 			public const int file_picker_image = 2131296264;
@@ -369,11 +471,41 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f090009
 			public const int file_picker_text = 2131296265;
 			
+			// aapt resource value: 0x7f090082
+			public const int files_menu = 2131296386;
+			
 			// aapt resource value: 0x7f090060
 			public const int filterMenuItem = 2131296352;
 			
+			// aapt resource value: 0x7f090083
+			public const int filter_events = 2131296387;
+			
+			// aapt resource value: 0x7f090084
+			public const int firstDateButton = 2131296388;
+			
 			// aapt resource value: 0x7f090034
 			public const int firstDateLabel = 2131296308;
+			
+			// aapt resource value: 0x7f090085
+			public const int fromDateButton = 2131296389;
+			
+			// aapt resource value: 0x7f090086
+			public const int fromJanCheckBox = 2131296390;
+			
+			// aapt resource value: 0x7f090087
+			public const int fromTodayCheckBox = 2131296391;
+			
+			// aapt resource value: 0x7f090088
+			public const int fromView = 2131296392;
+			
+			// aapt resource value: 0x7f090089
+			public const int help_menu = 2131296393;
+			
+			// aapt resource value: 0x7f09008a
+			public const int income = 2131296394;
+			
+			// aapt resource value: 0x7f09008b
+			public const int incomesTypeButton = 2131296395;
 			
 			// aapt resource value: 0x7f090016
 			public const int layEventDate = 2131296278;
@@ -411,6 +543,21 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f090052
 			public const int lstRecurrents = 2131296338;
 			
+			// aapt resource value: 0x7f09008c
+			public const int menu_copy = 2131296396;
+			
+			// aapt resource value: 0x7f09008d
+			public const int menu_delete = 2131296397;
+			
+			// aapt resource value: 0x7f09008e
+			public const int menu_edit_recurrent = 2131296398;
+			
+			// aapt resource value: 0x7f09008f
+			public const int menu_edit_this = 2131296399;
+			
+			// aapt resource value: 0x7f090090
+			public const int menu_editthis = 2131296400;
+			
 			// aapt resource value: 0x7f090063
 			public const int menu_group_about = 2131296355;
 			
@@ -423,6 +570,15 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f09005a
 			public const int menu_group_whenModified = 2131296346;
 			
+			// aapt resource value: 0x7f090091
+			public const int menu_move_down = 2131296401;
+			
+			// aapt resource value: 0x7f090092
+			public const int menu_move_up = 2131296402;
+			
+			// aapt resource value: 0x7f090093
+			public const int minAmountTextEdit = 2131296403;
+			
 			// aapt resource value: 0x7f090056
 			public const int moveDown = 2131296342;
 			
@@ -432,17 +588,50 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f09005d
 			public const int new2 = 2131296349;
 			
+			// aapt resource value: 0x7f090094
+			public const int new_file = 2131296404;
+			
+			// aapt resource value: 0x7f090095
+			public const int numbersEditText = 2131296405;
+			
+			// aapt resource value: 0x7f090096
+			public const int occurEditText = 2131296406;
+			
 			// aapt resource value: 0x7f090039
 			public const int occurLabel = 2131296313;
 			
+			// aapt resource value: 0x7f090097
+			public const int okDetailButton = 2131296407;
+			
+			// aapt resource value: 0x7f090098
+			public const int onlyFutureButton = 2131296408;
+			
 			// aapt resource value: 0x7f090059
 			public const int open = 2131296345;
+			
+			// aapt resource value: 0x7f090099
+			public const int open_file = 2131296409;
+			
+			// aapt resource value: 0x7f09009a
+			public const int passwordEditText = 2131296410;
+			
+			// aapt resource value: 0x7f09009b
+			public const int pastFutureButton = 2131296411;
 			
 			// aapt resource value: 0x7f09003c
 			public const int periodDaysLabel = 2131296316;
 			
 			// aapt resource value: 0x7f090038
 			public const int periodLabel = 2131296312;
+			
+			// aapt resource value: 0x7f09009c
+			public const int periodView = 2131296412;
+			
+			// aapt resource value: 0x7f09009d
+			public const int prefsETValuesActAddButton = 2131296413;
+			
+			// aapt resource value: 0x7f09009e
+			public const int prefsEventTypesActListView = 2131296414;
 			
 			// aapt resource value: 0x7f090047
 			public const int recAmount = 2131296327;
@@ -465,23 +654,80 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f09004a
 			public const int recUntilDate = 2131296330;
 			
+			// aapt resource value: 0x7f09009f
+			public const int recurrentListView = 2131296415;
+			
 			// aapt resource value: 0x7f09005c
 			public const int rename = 2131296348;
+			
+			// aapt resource value: 0x7f0900a0
+			public const int rename_file = 2131296416;
 			
 			// aapt resource value: 0x7f09005b
 			public const int save = 2131296347;
 			
+			// aapt resource value: 0x7f0900a1
+			public const int save_as_file = 2131296417;
+			
+			// aapt resource value: 0x7f0900a2
+			public const int save_file = 2131296418;
+			
 			// aapt resource value: 0x7f09005e
 			public const int saveas = 2131296350;
+			
+			// aapt resource value: 0x7f0900a3
+			public const int searchTextEdit = 2131296419;
+			
+			// aapt resource value: 0x7f0900a4
+			public const int showExpensesCheckBox = 2131296420;
+			
+			// aapt resource value: 0x7f0900a5
+			public const int showIncomesCheckBox = 2131296421;
 			
 			// aapt resource value: 0x7f090062
 			public const int statSettingsMenuItem = 2131296354;
 			
+			// aapt resource value: 0x7f0900a6
+			public const int stat_settings = 2131296422;
+			
+			// aapt resource value: 0x7f0900a7
+			public const int statsbtns = 2131296423;
+			
+			// aapt resource value: 0x7f0900a8
+			public const int takeFarthestCheckBox = 2131296424;
+			
+			// aapt resource value: 0x7f0900a9
+			public const int takeOldestCheckBox = 2131296425;
+			
+			// aapt resource value: 0x7f0900aa
+			public const int toDateButton = 2131296426;
+			
+			// aapt resource value: 0x7f0900ab
+			public const int toDecCheckBox = 2131296427;
+			
+			// aapt resource value: 0x7f0900ac
+			public const int toTodayCheckBox = 2131296428;
+			
 			// aapt resource value: 0x7f090005
 			public const int txtFileName = 2131296261;
 			
+			// aapt resource value: 0x7f0900ad
+			public const int txt_curBal = 2131296429;
+			
+			// aapt resource value: 0x7f0900ae
+			public const int typeView = 2131296430;
+			
+			// aapt resource value: 0x7f0900af
+			public const int untilDateButton = 2131296431;
+			
 			// aapt resource value: 0x7f090035
 			public const int untilDateLabel = 2131296309;
+			
+			// aapt resource value: 0x7f0900b0
+			public const int untilView = 2131296432;
+			
+			// aapt resource value: 0x7f0900b1
+			public const int useTheFilterCheckBox = 2131296433;
 			
 			// aapt resource value: 0x7f09003d
 			public const int viewNumbers = 2131296317;
@@ -499,11 +745,17 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f030000
 			public const int AdjustBalanceDetails = 2130903040;
 			
+			// aapt resource value: 0x7f030011
+			public const int BrowseFiles = 2130903057;
+			
 			// aapt resource value: 0x7f030001
 			public const int BrowseFolderContent = 2130903041;
 			
 			// aapt resource value: 0x7f030002
 			public const int BrowseFolderItem = 2130903042;
+			
+			// aapt resource value: 0x7f030012
+			public const int CashPlanner = 2130903058;
 			
 			// aapt resource value: 0x7f030003
 			public const int CheckPsw = 2130903043;
@@ -523,11 +775,20 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f030008
 			public const int EventTypeListItem = 2130903048;
 			
+			// aapt resource value: 0x7f030013
+			public const int EventTypeRow = 2130903059;
+			
+			// aapt resource value: 0x7f030014
+			public const int FileListRow = 2130903060;
+			
 			// aapt resource value: 0x7f030009
 			public const int FilterDetails = 2130903049;
 			
 			// aapt resource value: 0x7f03000a
 			public const int Main = 2130903050;
+			
+			// aapt resource value: 0x7f030015
+			public const int PreferencesEventTypesView = 2130903061;
 			
 			// aapt resource value: 0x7f03000b
 			public const int RecurrentDetails = 2130903051;
@@ -547,6 +808,12 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f030010
 			public const int TabStats = 2130903056;
 			
+			// aapt resource value: 0x7f030016
+			public const int tab_events = 2130903062;
+			
+			// aapt resource value: 0x7f030017
+			public const int tab_recurrent = 2130903063;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -565,6 +832,12 @@ namespace CashAndTheCity {
 			
 			// aapt resource value: 0x7f080002
 			public const int RecurrentContextMenu = 2131230722;
+			
+			// aapt resource value: 0x7f080003
+			public const int evetents_context_menu = 2131230723;
+			
+			// aapt resource value: 0x7f080004
+			public const int recurrent_context_menu = 2131230724;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -843,6 +1116,18 @@ namespace CashAndTheCity {
 			// aapt resource value: 0x7f050013
 			public const int STR_WorksheetRecurrent = 2131034131;
 			
+			// aapt resource value: 0x7f050064
+			public const int TabEventsTitle = 2131034212;
+			
+			// aapt resource value: 0x7f050065
+			public const int TabPrefsTitle = 2131034213;
+			
+			// aapt resource value: 0x7f050066
+			public const int TabRecurrentTitle = 2131034214;
+			
+			// aapt resource value: 0x7f050067
+			public const int TabStatsTitle = 2131034215;
+			
 			// aapt resource value: 0x7f05005a
 			public const int addEvent = 2131034202;
 			
@@ -898,6 +1183,9 @@ namespace CashAndTheCity {
 		}
 		
 		public class Xml {
+			
+			// aapt resource value: 0x7f040001
+			public const int preferences = 2130968577;
 			
 			// aapt resource value: 0x7f040000
 			public const int settings = 2130968576;

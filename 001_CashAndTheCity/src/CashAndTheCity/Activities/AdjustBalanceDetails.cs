@@ -3,6 +3,7 @@ using Android.App;
 using Android.OS;
 using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
+using DateUtil = CashFlowPlanner.Utils.DateUtil;
 
 namespace CashAndTheCity.Activities
 {

@@ -3,6 +3,7 @@ using Android.App;
 using Android.OS;
 using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
+using DateUtil = CashFlowPlanner.Utils.DateUtil;
 
 namespace CashAndTheCity.Activities
 {
@@ -52,9 +53,9 @@ namespace CashAndTheCity.Activities
 			{
 				m_amountTextEdit.Text= "";
 				m_descrTextEdit.Text= "";
-				// With None neither button is changed, so the spinner keeps whatever adapter the
+				// With Unknown neither button is changed, so the spinner keeps whatever adapter the
 				// current buttons select.
-				directionChanged( CFDirection.None );
+				directionChanged( CFDirection.Unknown );
 			}
 			else
 			{
@@ -72,7 +73,7 @@ namespace CashAndTheCity.Activities
 		
 		protected virtual void directionChanged( CFDirection dir )
 		{
-			// None leaves both buttons as they are; only the spinner is refreshed.
+			// Unknown leaves both buttons as they are; only the spinner is refreshed.
 			if( dir == CFDirection.Income )
 			{
 				m_incomeButton.Checked= true;
@@ -116,7 +117,7 @@ namespace CashAndTheCity.Activities
 			}
 			else
 			{
-				o_event.Direction= CFDirection.None;
+				o_event.Direction= CFDirection.Unknown;
 				o_event.EventType= null;
 			}
 			

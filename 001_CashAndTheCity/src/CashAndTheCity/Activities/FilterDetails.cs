@@ -11,6 +11,7 @@ namespace CashAndTheCity.Activities
   using Android.Widget;
   using CashFlowPlanner.UILogic;
   using CashFlowPlanner.Utils;
+  using DateUtil = CashFlowPlanner.Utils.DateUtil;
   using CashFlowPlanner.Utils.UIWrappers;
   using CashFlowPlanner.Model;
   using CashAndTheCity.Helpers;

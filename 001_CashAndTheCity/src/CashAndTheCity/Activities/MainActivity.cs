@@ -17,7 +17,6 @@ using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
 using CashAndTheCity.Helpers;
 
-using Xamarin.Controls;
 
 namespace CashAndTheCity.Activities
 {

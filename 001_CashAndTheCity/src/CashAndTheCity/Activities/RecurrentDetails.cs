@@ -9,6 +9,7 @@ using Android.Graphics;
 
 using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
+using DateUtil = CashFlowPlanner.Utils.DateUtil;
 using CashAndTheCity.Helpers;
 
 namespace CashAndTheCity.Activities

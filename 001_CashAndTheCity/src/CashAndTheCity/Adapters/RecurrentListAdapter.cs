@@ -4,6 +4,7 @@ using Android.Views;
 using Android.Widget;
 using CashFlowPlanner.Model;
 using CashFlowPlanner.Utils;
+using DateUtil = CashFlowPlanner.Utils.DateUtil;
 using Android.Graphics;
 
 namespace CashAndTheCity.Adapters
