@@ -15,9 +15,15 @@ namespace CashFlowPlanner.Model
 			set { BalanceDouble = EditString2Number(value); }
 		}
 
-		public override string DirectionName { get { return CultResources.STR_Adjustment; } }
+		protected override string getDirectionName()
+		{
+			return CultResources.STR_Adjustment;
+		}
 
-		public override string EventTypeName { get { return CultResources.STR_AdjustingBalanceDescr; } }
+		protected override string getEventTypeName()
+		{
+			return CultResources.STR_AdjustingBalanceDescr;
+		}
 
 		public override bool EqualTo(CFEvent i_other)
 		{

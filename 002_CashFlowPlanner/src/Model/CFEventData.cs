@@ -60,9 +60,21 @@ namespace CashFlowPlanner.Model
 			set { AmountDouble = EditString2Number(value); }
 		}
 
-		public virtual string DirectionName { get { return DirectionUtil.AsString(m_Direction); } }
+		// Not virtual: a grid bound to events reads these through the first row's type, which may
+		// be a subclass.
+		public string DirectionName { get { return getDirectionName(); } }
 
-		public virtual string EventTypeName { get { return (m_EventType == null) ? "" : m_EventType.Name; } }
+		public string EventTypeName { get { return getEventTypeName(); } }
+
+		protected virtual string getDirectionName()
+		{
+			return DirectionUtil.AsString(m_Direction);
+		}
+
+		protected virtual string getEventTypeName()
+		{
+			return (m_EventType == null) ? "" : m_EventType.Name;
+		}
 
 		protected void notifyPropertyChanged(string i_propertyName)
 		{

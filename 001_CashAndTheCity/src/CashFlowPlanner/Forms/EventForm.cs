@@ -192,7 +192,7 @@ namespace CashFlowPlanner.Forms
             {
                 form2Event(m_EventChecker);
                 string errorMessage = "";
-                if (m_EventChecker.CheckCorrectness(out errorMessage))
+                if (m_EventChecker.CheckCorrectness(ref errorMessage))
                 {
                     if (m_Event == null)
                         m_Event = new CFEvent();

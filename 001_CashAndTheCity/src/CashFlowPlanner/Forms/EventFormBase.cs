@@ -243,7 +243,7 @@ namespace CashFlowPlanner.Forms
         }
 
         /// <summary>
-        /// If neither radio button is checked, the event gets no type and an UNKNOWN direction. A
+        /// If neither radio button is checked, the event gets no type and an Unknown direction. A
         /// checked side may still carry the empty sentinel.
         /// </summary>
         public void Form2Event(CFEventData i_Event)
@@ -251,19 +251,19 @@ namespace CashFlowPlanner.Forms
             if (IncomeRadioButton.Checked)
             {
                 i_Event.EventType = (CFEventType)IncomeEventTypeBox.SelectedItem;
-                i_Event.Direction = CFDirection.INCOME;
+                i_Event.Direction = CFDirection.Income;
             }
             else
             {
                 if (ExpenseRadioButton.Checked)
                 {
                     i_Event.EventType = (CFEventType)ExpenseEventTypeBox.SelectedItem;
-                    i_Event.Direction = CFDirection.EXPENSE;
+                    i_Event.Direction = CFDirection.Expense;
                 }
                 else
                 {
                     i_Event.EventType = null;
-                    i_Event.Direction = CFDirection.UNKNOWN;
+                    i_Event.Direction = CFDirection.Unknown;
                 }
             }
             i_Event.Description = DescriptionBox.Text;
@@ -293,7 +293,7 @@ namespace CashFlowPlanner.Forms
 
         private void selectEventType(CFDirection i_dir, CFEventType i_etype)
         {
-            if (i_dir==CFDirection.INCOME)
+            if (i_dir==CFDirection.Income)
             {
                 IncomeRadioButton.Checked = true;
                 // The cast gives the category name, and setting Text picks the item with that
@@ -303,7 +303,7 @@ namespace CashFlowPlanner.Forms
             }
             else
             {
-                if (i_dir == CFDirection.EXPENSE)
+                if (i_dir == CFDirection.Expense)
                 {
                     ExpenseRadioButton.Checked = true;
                     IncomeEventTypeBox.SelectedIndex = 0;
@@ -453,7 +453,7 @@ namespace CashFlowPlanner.Forms
             // paths set the selection again from inside this handler.
             if (((CFEventType)IncomeEventTypeBox.SelectedItem) == sm_AddNewEventType)
             {
-                if (callAddEventTypeDialog(CFDirection.INCOME) != DialogResult.OK)
+                if (callAddEventTypeDialog(CFDirection.Income) != DialogResult.OK)
                 {
                     IncomeEventTypeBox.SelectedIndex = 0;
                 }
@@ -465,7 +465,7 @@ namespace CashFlowPlanner.Forms
         {
             if (((CFEventType)ExpenseEventTypeBox.SelectedItem) == sm_AddNewEventType)
             {
-                if (callAddEventTypeDialog(CFDirection.EXPENSE) != DialogResult.OK)
+                if (callAddEventTypeDialog(CFDirection.Expense) != DialogResult.OK)
                 {
                     ExpenseEventTypeBox.SelectedIndex = 0;
                 }

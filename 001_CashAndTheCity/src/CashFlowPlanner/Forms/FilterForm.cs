@@ -109,7 +109,7 @@ namespace CashFlowPlanner.Forms
         
 		private TreeView getTree(CFDirection i_dir)
 		{
-			if (i_dir == CFDirection.INCOME)
+			if (i_dir == CFDirection.Income)
 				return IncomesTree;
 			else
 				return ExpensesTree;
@@ -117,8 +117,8 @@ namespace CashFlowPlanner.Forms
 
 		private void initTrees()
 		{												  
-            initTree(CFDirection.INCOME);
-			initTree(CFDirection.EXPENSE);
+            initTree(CFDirection.Income);
+			initTree(CFDirection.Expense);
 
 			m_Filter.EventTypeList.OnAddEventType += new CFEventTypeList.EventTypeListHandler(EventTypeList_OnAddEventType);
 			m_Filter.EventTypeList.OnDeleteEventType += new CFEventTypeList.EventTypeListHandler(EventTypeList_OnDeleteEventType);
@@ -354,13 +354,13 @@ namespace CashFlowPlanner.Forms
 		private void IncomesTree_AfterCheck(object sender, TreeViewEventArgs e)
 		{
 			if (m_InitingForm) return;
-			tree_AfterCheck(CFDirection.INCOME, e);
+			tree_AfterCheck(CFDirection.Income, e);
 		}
 
 		private void ExpensesTree_AfterCheck(object sender, TreeViewEventArgs e)
 		{
 			if (m_InitingForm) return;
-			tree_AfterCheck(CFDirection.EXPENSE, e);
+			tree_AfterCheck(CFDirection.Expense, e);
 		}
 
 		#region IncExpTree to avoid expanding/collpsing nodes when doubleclicking text

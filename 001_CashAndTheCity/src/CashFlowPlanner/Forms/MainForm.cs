@@ -532,7 +532,7 @@ namespace CashFlowPlanner.Forms
 			{
 				if (!bSilentIfError)
 				{
-					MessageBox.Show(CultResources.STR_CantOpenFileMsg + " '" + fileName + "'.\n" + e.Message, CultResources.STR_Error, MessageBoxButtons.OK);
+					MessageBox.Show(String.Format(CultResources.STR_CantOpenFileMsg, fileName) + "\n" + e.Message, CultResources.STR_Error, MessageBoxButtons.OK);
 				}
 				return false;
 			}
@@ -784,7 +784,7 @@ namespace CashFlowPlanner.Forms
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(CultResources.STR_CantOpenFileMsg + " '" + sFileName + "'.\n" + ex.Message, CultResources.STR_Error, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(String.Format(CultResources.STR_CantOpenFileMsg, sFileName) + "\n" + ex.Message, CultResources.STR_Error, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 			finally
 			{

@@ -98,13 +98,13 @@ namespace CashFlowPlanner.Forms
             m_BaseForm.Form2Event(o_event);
             if (includingDaysForm) {
                 switch (o_event.Period) {
-                    case CFPeriod.OnSelectedWeekDays:
-                    case CFPeriod.OnSelectedWeekDaysOfEveryXWeek:
+                    case CFPeriod.Week:
+                    case CFPeriod.TwoWeeks: case CFPeriod.ThreeWeeks: case CFPeriod.FourWeeks:
                         m_WeekDaysForm.Form2Event(o_event);
                         break;
-                    case CFPeriod.OnSelectedDaysOfMonth:
-                    case CFPeriod.OnSelectedOccurrenceOfSelectedWeekDaysOfMonth:
-                    case CFPeriod.OnSelectedOccurrenceOfSelectedWeekDaysOfEveryXMonth:
+                    case CFPeriod.Month:
+                    case CFPeriod.TwoMonths:
+                    case CFPeriod.Quarter: case CFPeriod.HalfYear: case CFPeriod.Year:
                         m_MonthDaysForm.Form2Event(o_event);
                         break;
                 }
@@ -117,7 +117,7 @@ namespace CashFlowPlanner.Forms
 
             if (m_Event == null)
             {
-                this.Text = CashFlowPlanner.Forms.CultResources.STR_AddNewRecEventTitle;
+                this.Text = CultResources.STR_AddNewRecEventTitle;
 
                 this.FirstDateBox.Value = DateUtil.Today;
                 this.UntilDateBox.Value = DateUtil.Today;
@@ -127,7 +127,7 @@ namespace CashFlowPlanner.Forms
             }
             else
             {
-                this.Text = CashFlowPlanner.Forms.CultResources.STR_EditRecEventTitle;
+                this.Text = CultResources.STR_EditRecEventTitle;
 
                 this.FirstDateBox.Value = m_Event.FirstDate.Date;
                 this.UntilDateBox.Value = m_Event.UntilDate.Date;
@@ -158,7 +158,7 @@ namespace CashFlowPlanner.Forms
                     else
                     {
                         MessageBox.Show(errMess,
-                            CashFlowPlanner.Forms.CultResources.STR_ErrorEditingEvent,
+                            CultResources.STR_ErrorEditingEvent,
                             MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
                         e.Cancel = true;
@@ -239,19 +239,19 @@ namespace CashFlowPlanner.Forms
         {
             if (m_Event == null)
             {
-                addDetailsLine(previewType.Insert, CashFlowPlanner.Forms.CultResources.STR_Rec_EventsToCreate, 12);
+                addDetailsLine(previewType.Insert, CultResources.STR_Rec_EventsToCreate, 12);
             }
             else
             {
-                addDetailsLine(previewType.Created, CashFlowPlanner.Forms.CultResources.STR_Rec_CreatedEvents);
-                addDetailsLine(previewType.Passed, CashFlowPlanner.Forms.CultResources.STR_Rec_PassedEvents);
+                addDetailsLine(previewType.Created, CultResources.STR_Rec_CreatedEvents);
+                addDetailsLine(previewType.Passed, CultResources.STR_Rec_PassedEvents);
                 if (IsDeleteBoxChecked())
                 {
-                    addDetailsLine(previewType.Remove, CashFlowPlanner.Forms.CultResources.STR_Rec_EventsToDelete);
+                    addDetailsLine(previewType.Remove, CultResources.STR_Rec_EventsToDelete);
                 }
                 else {
-                    addDetailsLine(previewType.Remove, CashFlowPlanner.Forms.CultResources.STR_Rec_EventsToDiscard);
-                    addDetailsLine(previewType.Insert, CashFlowPlanner.Forms.CultResources.STR_Rec_EventsToReCreate);
+                    addDetailsLine(previewType.Remove, CultResources.STR_Rec_EventsToDiscard);
+                    addDetailsLine(previewType.Insert, CultResources.STR_Rec_EventsToReCreate);
                 }
             }
         }
@@ -281,7 +281,7 @@ namespace CashFlowPlanner.Forms
                     m_EventChecker.PreviewPropagateInsert(out num, out dates, out amount, this.OnlyFutureRB.Checked, i_maxDates);
                     break;
             }
-            this.DetailsBox.Text += String.Format(CashFlowPlanner.Forms.CultResources.STR_Rec_DetailsFormat,
+            this.DetailsBox.Text += String.Format(CultResources.STR_Rec_DetailsFormat,
                 i_firstPhrase, num, dates, amount) + Environment.NewLine;
         }
 
@@ -345,23 +345,23 @@ namespace CashFlowPlanner.Forms
         {
             // Cleared first so labelDays is visible for the patterns that have no days control.
             CurDaysControl = null;
-            // A null event is shown as OnSelectedDay.
-            switch (i_event == null ? CFPeriod.OnSelectedDay : i_event.Period)
+            // A null event is shown as Once.
+            switch (i_event == null ? CFPeriod.Once : i_event.Period)
             {
-                case CFPeriod.OnSelectedDay:
-                    this.labelDays.Text = CashFlowPlanner.Forms.CultResources.STR_LabelSelectPeriod;
+                case CFPeriod.Once:
+                    this.labelDays.Text = CultResources.STR_LabelSelectPeriod;
                     break;
-                case CFPeriod.EveryDay:
-                    this.labelDays.Text = CashFlowPlanner.Forms.CultResources.STR_LabelEachDay;
+                case CFPeriod.Day:
+                    this.labelDays.Text = CultResources.STR_LabelEachDay;
                     break;
-                case CFPeriod.OnSelectedWeekDays:
-                case CFPeriod.OnSelectedWeekDaysOfEveryXWeek:
+                case CFPeriod.Week:
+                case CFPeriod.TwoWeeks: case CFPeriod.ThreeWeeks: case CFPeriod.FourWeeks:
                     m_WeekDaysForm.Event2Form(i_event);
                     CurDaysControl = m_WeekDaysForm.BaseControl;
                     break;
-                case CFPeriod.OnSelectedDaysOfMonth:
-                case CFPeriod.OnSelectedOccurrenceOfSelectedWeekDaysOfMonth:
-                case CFPeriod.OnSelectedOccurrenceOfSelectedWeekDaysOfEveryXMonth:
+                case CFPeriod.Month:
+                case CFPeriod.TwoMonths:
+                case CFPeriod.Quarter: case CFPeriod.HalfYear: case CFPeriod.Year:
                     m_MonthDaysForm.Event2Form(i_event);
                     CurDaysControl = m_MonthDaysForm.BaseControl;
                     break;

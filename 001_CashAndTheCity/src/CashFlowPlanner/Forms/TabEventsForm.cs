@@ -393,6 +393,9 @@ namespace CashFlowPlanner.Forms
             // The grid shows the filtered list, so grid row indexes are indexes into
             // FilteredEvents.
             this.EventsBindingSource.DataSource = m_ActiveAccount.FilteredEvents;
+            // Mono's grid finds its columns' properties only when its own DataSource is set.
+            this.EventsGrid.DataSource = null;
+            this.EventsGrid.DataSource = this.EventsBindingSource;
         }
 
         public void UnbindFromPlan()
@@ -643,20 +646,20 @@ namespace CashFlowPlanner.Forms
                 }
                 else
                 {
-                    // Only non-adjuster rows reach this cast. A direction that is neither Debit
-                    // nor Credit keeps the default colour.
+                    // Only non-adjuster rows reach this cast. A direction that is neither Expense
+                    // nor Income keeps the default colour.
                     CFDirection dir = ((CFEventData)anEvent).Direction;
-                    if (dir == CFDirection.Debit)
+                    if (dir == CFDirection.Expense)
                         e.CellStyle.ForeColor = Color.Red;
-                    else if (dir == CFDirection.Credit)
+                    else if (dir == CFDirection.Income)
                         e.CellStyle.ForeColor = Color.DarkGreen;
                 }
             }
             else if (colName == "Amount" || colName == "AmountDouble")
             {
                 // There is no adjuster check here, so every row, adjusters included, must be a
-                // CFEventData. Anything that is not a Debit is shown green.
-                if (((CFEventData)anEvent).Direction == CFDirection.Debit)
+                // CFEventData. Anything that is not an Expense is shown green.
+                if (((CFEventData)anEvent).Direction == CFDirection.Expense)
                     e.CellStyle.ForeColor = Color.Red;
                 else
                     e.CellStyle.ForeColor = Color.DarkGreen;

@@ -68,7 +68,8 @@ namespace CashFlowPlanner.Utils
 
 		private void endSheet( ref Excel._Worksheet workSheet )
 		{
-			Marshal.ReleaseComObject( workSheet );
+			if ( Marshal.IsComObject( workSheet ) )
+				Marshal.ReleaseComObject( workSheet );
 			workSheet = null;
 		}
 

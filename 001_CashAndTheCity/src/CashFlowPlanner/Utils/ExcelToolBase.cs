@@ -1,3 +1,4 @@
+using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.Globalization;
 using System.Threading;
@@ -43,10 +44,11 @@ namespace CashFlowPlanner.Utils
 				// Excel process running.
 				excelApp.Quit();
 
-				if ( workBook != null )
+				if ( workBook != null && System.Runtime.InteropServices.Marshal.IsComObject( workBook ) )
 					System.Runtime.InteropServices.Marshal.ReleaseComObject( workBook );
 				workBook = null;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject( excelApp );
+				if ( System.Runtime.InteropServices.Marshal.IsComObject( excelApp ) )
+					System.Runtime.InteropServices.Marshal.ReleaseComObject( excelApp );
 				excelApp = null;
 
 				// Restored only when an application was running, so a second Quit or Dispose

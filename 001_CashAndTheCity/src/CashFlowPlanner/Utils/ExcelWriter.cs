@@ -51,7 +51,8 @@ namespace CashFlowPlanner.Utils
 		{
 			for ( int i = 1 ; i <= colCount; i++ )
 				( workSheet.Columns[ i, Missing.Value ] as Excel.Range ).AutoFit();
-			Marshal.ReleaseComObject( workSheet );
+			if ( Marshal.IsComObject( workSheet ) )
+				Marshal.ReleaseComObject( workSheet );
 			workSheet = null;
 		}
 
