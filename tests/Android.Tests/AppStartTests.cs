@@ -11,7 +11,7 @@ namespace Android.Tests
 	/// </summary>
 	public class AppStartTests
 	{
-		private static string run(string i_dataDir, string i_input, string i_file = null)
+		internal static string run(string i_dataDir, string i_input, string i_file = null)
 		{
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AndroidHost.exe");
 			bool unix = Environment.OSVersion.Platform == PlatformID.Unix;

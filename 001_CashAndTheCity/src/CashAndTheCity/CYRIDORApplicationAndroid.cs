@@ -25,6 +25,7 @@ namespace CashAndTheCity
             {
                 (CYRIDORApplication._theInstance as CYRIDORApplicationAndroid).MainActivity = mainActivity;
             }
+            CYRIDORApplication._theInstance.SetCulture();
         }
         public  CYRIDORApplicationAndroid(Activity mainActivity)
             :base()

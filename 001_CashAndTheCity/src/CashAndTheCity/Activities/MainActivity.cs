@@ -794,11 +794,11 @@ namespace CashAndTheCity.Activities
             editor.Commit();
         }
 
-        static AlertDialog.Builder aboutDlgBuilder = null;
+        AlertDialog.Builder aboutDlgBuilder = null;
         private void aboutClicked()
         {
-            // The builder is static and reused, and it keeps the Context it was first created
-            // with.
+            // The builder is made once per activity and reused; it keeps this activity as its
+            // Context.
             if (aboutDlgBuilder == null)
             {
                 aboutDlgBuilder = new AlertDialog.Builder(this);
