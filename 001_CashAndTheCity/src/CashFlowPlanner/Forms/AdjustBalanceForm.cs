@@ -102,14 +102,14 @@ namespace CashFlowPlanner.Forms
 			label1.Text = CultResources.STR_Date + ":";
 
 			DateBox.Location = new Point(100, 12);
-			DateBox.Size = new Size(200, 20);
+			DateBox.Size = new Size(240, 20);
 
 			label2.AutoSize = true;
 			label2.Location = new Point(12, 45);
 			label2.Text = CultResources.STR_Balance + ":";
 
 			BalanceBox.Location = new Point(100, 42);
-			BalanceBox.Size = new Size(200, 20);
+			BalanceBox.Size = new Size(240, 20);
 			BalanceBox.TextAlign = HorizontalAlignment.Right;
 
 			label3.AutoSize = true;
@@ -117,18 +117,18 @@ namespace CashFlowPlanner.Forms
 			label3.Text = CultResources.STR_AdjustingBalanceDescr;
 
 			DlgOkButton.DialogResult = DialogResult.OK;
-			DlgOkButton.Location = new Point(144, 100);
+			DlgOkButton.Location = new Point(184, 100);
 			DlgOkButton.Size = new Size(75, 25);
 			DlgOkButton.Text = "OK";
 
 			DlgCancelButton.DialogResult = DialogResult.Cancel;
-			DlgCancelButton.Location = new Point(225, 100);
+			DlgCancelButton.Location = new Point(265, 100);
 			DlgCancelButton.Size = new Size(75, 25);
 			DlgCancelButton.Text = "Cancel";
 
 			AcceptButton = DlgOkButton;
 			CancelButton = DlgCancelButton;
-			ClientSize = new Size(312, 137);
+			ClientSize = new Size(352, 137);
 			Controls.AddRange(new Control[] { label1, DateBox, label2, BalanceBox, label3, DlgOkButton, DlgCancelButton });
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;

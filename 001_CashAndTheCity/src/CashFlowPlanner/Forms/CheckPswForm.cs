@@ -28,12 +28,16 @@ namespace CashFlowPlanner.Forms
 		}
 
 		/// <summary>
-		/// The dialog is reused, so the box gets the focus again on every showing.
+		/// The dialog is reused, so the box gets the focus again on every showing, with a
+		/// refused password selected for retyping.
 		/// </summary>
 		private void CheckPswForm_VisibleChanged(object sender, EventArgs e)
 		{
 			if (Visible)
+			{
 				ActiveControl = PasswordBox;
+				PasswordBox.SelectAll();
+			}
 		}
 
 		private void InitializeComponent()

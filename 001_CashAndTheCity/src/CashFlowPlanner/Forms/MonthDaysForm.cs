@@ -31,8 +31,8 @@ namespace CashFlowPlanner.Forms
 			for (int i = 0; i < 31; i++)
 			{
 				m_DayBoxes[i] = new CheckBox();
-				m_DayBoxes[i].AutoSize = true;
-				m_DayBoxes[i].Margin = new Padding(1);
+				m_DayBoxes[i].Margin = new Padding(0);
+				m_DayBoxes[i].Size = new System.Drawing.Size(37, 18);
 				m_DayBoxes[i].Text = (i + 1).ToString();
 				m_DayBoxes[i].CheckedChanged += new EventHandler(DayBox_CheckedChanged);
 				panel1.Controls.Add(m_DayBoxes[i]);

@@ -234,6 +234,7 @@ namespace CashFlowPlanner.Forms
 
 			FlowLayoutPanel buttons = new FlowLayoutPanel();
 			buttons.AutoSize = true;
+			buttons.WrapContents = false;
 			string[] texts = { "Add...", "Rename...", "Delete" };
 			for (int i = 0; i < 3; i++)
 			{

@@ -206,7 +206,7 @@ namespace CashFlowPlanner.Forms
 			label1.Text = "From:";
 			dates.Controls.Add(label1);
 			StatFromDTPicker = new DateTimePicker();
-			StatFromDTPicker.Width = 200;
+			StatFromDTPicker.Width = 235;
 			dates.Controls.Add(StatFromDTPicker);
 			Jan1stCBox = addCheckBox(dates, "Jan 1st");
 			FromTodayCBox = addCheckBox(dates, "Today");
@@ -216,7 +216,7 @@ namespace CashFlowPlanner.Forms
 			label2.Text = "To:";
 			dates.Controls.Add(label2);
 			StatToDTPicker = new DateTimePicker();
-			StatToDTPicker.Width = 200;
+			StatToDTPicker.Width = 235;
 			dates.Controls.Add(StatToDTPicker);
 			Dec31stCBox = addCheckBox(dates, "Dec 31st");
 			ToTodayCBox = addCheckBox(dates, "Today");
