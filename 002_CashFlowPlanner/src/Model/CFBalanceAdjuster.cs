@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace CashFlowPlanner.Model
 {
@@ -9,6 +10,9 @@ namespace CashFlowPlanner.Model
 	[Serializable]
 	public class CFBalanceAdjuster : CFEvent
 	{
+		// Hidden from grids: Mono's grid takes the columns from the first row's type, so an
+		// adjuster must show the same properties as a plain event.
+		[Browsable(false)]
 		public string BalanceEditString
 		{
 			get { return Number2EditString(m_Balance); }

@@ -399,12 +399,12 @@ namespace CashFlowPlanner.Forms
         }
 
         /// <summary>
-        /// Closes the host form, whose FormClosing handler validates the input.
+        /// Setting DialogResult closes the modal host form, whose FormClosing handler validates the
+        /// input. A Close() after it would close the form again under Mono once validation refused.
         /// </summary>
         private void DlgOkButton_Click(object sender, EventArgs e)
         {
             m_ParentForm.DialogResult = DialogResult.OK;
-            m_ParentForm.Close();
         }
 
         /// <summary>

@@ -275,7 +275,8 @@ namespace CashFlowPlanner.Forms
 			BalanceTextBox.HideSelection = false;
 			BalanceTextBox.Name = "BalanceTextBox";
 			BalanceTextBox.ReadOnly = true;
-			BalanceTextBox.DoubleClick += new EventHandler(AdjustBalanceButton_Click);
+			// The hosted box's own event: Mono's ToolStripTextBox does not pass its DoubleClick on.
+			BalanceTextBox.TextBox.DoubleClick += new EventHandler(AdjustBalanceButton_Click);
 
 			// toolStripSeparator3
 			resources.ApplyResources(toolStripSeparator3, "toolStripSeparator3");

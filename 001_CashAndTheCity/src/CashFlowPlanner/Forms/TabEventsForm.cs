@@ -69,6 +69,15 @@ namespace CashFlowPlanner.Forms
 
             m_TabRecurrentForm = i_TabRecurrentForm;
 
+            // Mono's grid removes the selected rows on Delete by itself, without UserDeletingRow,
+            // so the key is taken here and goes through the same confirmation.
+            EventsGrid.AllowUserToDeleteRows = false;
+            EventsGrid.KeyDown += delegate(object sender, KeyEventArgs e)
+            {
+                if (e.KeyCode == Keys.Delete && EventsBindingSource.Current is CFEvent)
+                    confirmAndDeleteEvent((CFEvent)EventsBindingSource.Current);
+            };
+
             HandleUISettingsChange();
         }
 

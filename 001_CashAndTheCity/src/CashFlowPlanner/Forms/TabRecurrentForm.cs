@@ -157,12 +157,13 @@ namespace CashFlowPlanner.Forms
 		}
 
 		/// <summary>
-		/// The Delete key goes through the plan too; the grid's own removal is cancelled.
+		/// The Delete key goes through the plan too. The grid's own removal is off: Mono's grid
+		/// removes the row from the list by itself, without UserDeletingRow.
 		/// </summary>
-		private void RecurrentGrid_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+		private void RecurrentGrid_KeyDown(object sender, KeyEventArgs e)
 		{
-			confirmAndDeleteRecurrent((CFRecurrent)e.Row.DataBoundItem);
-			e.Cancel = true;
+			if (e.KeyCode == Keys.Delete && currentRecurrent != null)
+				confirmAndDeleteRecurrent(currentRecurrent);
 		}
 
 		/// <summary>
@@ -243,7 +244,8 @@ namespace CashFlowPlanner.Forms
 			RecurrentGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			RecurrentGrid.CellDoubleClick += new DataGridViewCellEventHandler(RecurrentGrid_CellDoubleClick);
 			RecurrentGrid.CellFormatting += new DataGridViewCellFormattingEventHandler(RecurrentGrid_CellFormatting);
-			RecurrentGrid.UserDeletingRow += new DataGridViewRowCancelEventHandler(RecurrentGrid_UserDeletingRow);
+			RecurrentGrid.AllowUserToDeleteRows = false;
+			RecurrentGrid.KeyDown += new KeyEventHandler(RecurrentGrid_KeyDown);
 
 			panel1.Dock = DockStyle.Fill;
 			panel1.Controls.Add(RecurrentGrid);
