@@ -5,79 +5,25 @@ using CashFlowPlanner.Model;
 namespace CashFlowPlanner.Forms
 {
 	/// <summary>
-	/// Picks the month days of a monthly recurrent. Not shown as a window of its own:
-	/// RecurrentForm places BaseControl in its days panel. The days are stored in
-	/// CFRecurrent.Numbers as 1..31.
+	/// Picks the month days of a monthly recurrent; box i stands for day i+1. The days are stored
+	/// in CFRecurrent.Numbers as 1..31.
 	/// </summary>
-	public class MonthDaysForm : Form
+	public class MonthDaysForm : DaysFormBase
 	{
-		private FlowLayoutPanel panel1;
-		/// <summary>
-		/// Box i stands for day i+1.
-		/// </summary>
-		private CheckBox[] m_DayBoxes = new CheckBox[31];
-		/// <summary>
-		/// Set while the boxes are filled from an event, so that raises no FormDataChanged.
-		/// </summary>
-		private bool m_isLoading = false;
-
-		public event EventHandler FormDataChanged;
-
-		public MonthDaysForm()
+		public MonthDaysForm() : base(31)
 		{
-			panel1 = new FlowLayoutPanel();
-			panel1.Dock = DockStyle.Fill;
-			panel1.AutoScroll = true;
-			for (int i = 0; i < 31; i++)
-			{
-				m_DayBoxes[i] = new CheckBox();
-				m_DayBoxes[i].Margin = new Padding(0);
-				m_DayBoxes[i].Size = new System.Drawing.Size(37, 18);
-				m_DayBoxes[i].Text = (i + 1).ToString();
-				m_DayBoxes[i].CheckedChanged += new EventHandler(DayBox_CheckedChanged);
-				panel1.Controls.Add(m_DayBoxes[i]);
-			}
-			Controls.Add(panel1);
 		}
 
-		public Control BaseControl
+		protected override void initBox(CheckBox o_box, int i_slot)
 		{
-			get { return panel1; }
+			o_box.Margin = new Padding(0);
+			o_box.Size = new System.Drawing.Size(37, 18);
+			o_box.Text = slotToNumber(i_slot).ToString();
 		}
 
-		/// <summary>
-		/// Numbers that are not month days (left by another period) are ignored.
-		/// </summary>
-		public void Event2Form(CFRecurrent i_event)
+		protected override int slotToNumber(int i_slot)
 		{
-			m_isLoading = true;
-			try
-			{
-				foreach (CheckBox box in m_DayBoxes)
-					box.Checked = false;
-				foreach (int i in i_event.Numbers)
-				{
-					if (i >= 1 && i <= 31)
-						m_DayBoxes[i - 1].Checked = true;
-				}
-			}
-			finally { m_isLoading = false; }
-		}
-
-		public void Form2Event(CFRecurrent o_event)
-		{
-			o_event.ClearNumbers();
-			for (int i = 0; i < 31; i++)
-			{
-				if (m_DayBoxes[i].Checked)
-					o_event.AddNumber(i + 1);
-			}
-		}
-
-		private void DayBox_CheckedChanged(object sender, EventArgs e)
-		{
-			if (!m_isLoading && FormDataChanged != null)
-				FormDataChanged(sender, e);
+			return i_slot + 1;
 		}
 	}
 }
