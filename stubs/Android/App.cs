@@ -270,7 +270,7 @@ namespace Android.App
 				{
 					m_tabHost = (TabHost)m_decor.Find(v => v is TabHost);
 					if (m_tabHost == null)
-						throw new InvalidOperationException("Your content must have a TabHost whose id attribute is 'android.R.id.tabhost'");
+						throw new InvalidOperationException("the content has no TabHost");
 					m_tabHost.m_manager = LocalActivityManager;
 				}
 				return m_tabHost;
@@ -361,7 +361,7 @@ namespace Android.App
 		{
 			Activity a = m_context as Activity;
 			if (a != null && (a.m_parent ?? a).m_destroyed)
-				throw new InvalidOperationException("WindowManager$BadTokenException: Unable to add window -- token is not valid; is your activity running?");
+				throw new InvalidOperationException("the dialog's activity is gone");
 			Device.Dialogs.Remove(this);
 			Device.Dialogs.Add(this);
 		}

@@ -116,8 +116,8 @@ namespace Android
 	{
 		public class Layout
 		{
-			public const int SimpleSpinnerItem = 17367048;
-			public const int SimpleSpinnerDropDownItem = 17367049;
+			public const int SimpleSpinnerItem = 1;
+			public const int SimpleSpinnerDropDownItem = 2;
 		}
 	}
 }
@@ -207,7 +207,7 @@ namespace Android.Content.Res
 		{
 			string name = Device.ResName("String", id), text;
 			if (name == null || !Device.Strings.TryGetValue(name, out text))
-				throw new InvalidOperationException("Resources$NotFoundException: String resource ID #0x" + id.ToString("x"));
+				throw new InvalidOperationException("no string resource with id " + id);
 			return text;
 		}
 
@@ -215,7 +215,7 @@ namespace Android.Content.Res
 		{
 			string name = Device.ResName("Drawable", id);
 			if (name == null)
-				throw new InvalidOperationException("Resources$NotFoundException: Drawable resource ID #0x" + id.ToString("x"));
+				throw new InvalidOperationException("no drawable resource with id " + id);
 			return new Android.Graphics.Drawables.Drawable { m_name = name };
 		}
 	}
@@ -243,7 +243,7 @@ namespace Android.Content
 	[Flags]
 	public enum ActivityFlags
 	{
-		NewTask = 0x10000000
+		NewTask = 1
 	}
 
 	public class Intent : Java.Lang.Object
@@ -254,7 +254,6 @@ namespace Android.Content
 		public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
 		internal Type m_class;
-		internal ActivityFlags m_flags;
 		private readonly Dictionary<string, object> m_extras = new Dictionary<string, object>();
 
 		public Intent()
@@ -297,7 +296,6 @@ namespace Android.Content
 
 		public Intent AddFlags(ActivityFlags flags)
 		{
-			m_flags |= flags;
 			return this;
 		}
 	}

@@ -114,14 +114,14 @@ namespace Android.App
 					using (Stream s = AppAssembly.GetManifestResourceStream(res))
 						return XDocument.Load(s).Root;
 			}
-			throw new InvalidOperationException("Resources$NotFoundException: Resources/" + i_dir + "/" + i_name);
+			throw new InvalidOperationException("no resource file Resources/" + i_dir + "/" + i_name);
 		}
 
 		internal static XElement Xml(string i_kind, int i_id)
 		{
 			string name = ResName(i_kind, i_id);
 			if (name == null)
-				throw new InvalidOperationException("Resources$NotFoundException: " + i_kind + " resource ID #0x" + i_id.ToString("x"));
+				throw new InvalidOperationException("no " + i_kind + " resource with id " + i_id);
 			return Xml(i_kind.ToLowerInvariant(), name);
 		}
 

@@ -2,21 +2,20 @@
 // program calls, handing the work on to ClosedXML, so a workbook is a real .xlsx file.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-	public enum XlBorderWeight { xlHairline = 1, xlThin = 2, xlMedium = -4138, xlThick = 4 }
-	public enum XlColorIndex { xlColorIndexAutomatic = -4105, xlColorIndexNone = -4142 }
-	public enum XlSaveAsAccessMode { xlNoChange = 1, xlShared = 2, xlExclusive = 3 }
+	public enum XlBorderWeight { xlThin = 1 }
+	public enum XlColorIndex { xlColorIndexAutomatic = 1 }
+	public enum XlSaveAsAccessMode { xlNoChange = 1 }
 
 	public class Application
 	{
 		private Workbooks m_Workbooks = new Workbooks();
 
 		public string Version { get { return "14.0"; } }
-		public bool Visible { get; set; }
+		public bool Visible { set { } }
 		public Workbooks Workbooks { get { return m_Workbooks; } }
 
 		/// <summary>
@@ -98,7 +97,7 @@ namespace Microsoft.Office.Interop.Excel
 
 		internal _Worksheet( IXLWorksheet i_Sheet ) { m_Sheet = i_Sheet; }
 
-		public string Name { get { return m_Sheet.Name; } set { m_Sheet.Name = value; } }
+		public string Name { set { m_Sheet.Name = value; } }
 		public Range Cells { get { return new Range( m_Sheet, 'C', null ); } }
 		public Range Rows { get { return new Range( m_Sheet, 'R', null ); } }
 		public Range Columns { get { return new Range( m_Sheet, 'L', null ); } }
@@ -148,26 +147,22 @@ namespace Microsoft.Office.Interop.Excel
 				{
 					case XLDataType.Blank: return null;
 					case XLDataType.Text: return v.GetText();
-					case XLDataType.Boolean: return v.GetBoolean();
-					case XLDataType.Error: return v.GetError().ToString();
 					default: return v.GetUnifiedNumber();
 				}
 			}
 			set { m_Range.FirstCell().Value = XLCellValue.FromObject( value ); }
 		}
 
-		public int Count
-		{
-			get { return m_Kind == 'R' ? XLHelper.MaxRowNumber : m_Kind == 'L' ? XLHelper.MaxColumnNumber : m_Range.Cells().Count(); }
-		}
+		/// <summary>
+		/// Only a sheet's Rows are counted.
+		/// </summary>
+		public int Count { get { return XLHelper.MaxRowNumber; } }
 
 		public Font Font { get { return new Font( m_Range.Style.Font ); } }
 
 		public object BorderAround( object LineStyle, XlBorderWeight Weight, XlColorIndex ColorIndex, object Color )
 		{
-			m_Range.Style.Border.OutsideBorder = Weight == XlBorderWeight.xlThick ? XLBorderStyleValues.Thick :
-				Weight == XlBorderWeight.xlMedium ? XLBorderStyleValues.Medium :
-				Weight == XlBorderWeight.xlHairline ? XLBorderStyleValues.Hair : XLBorderStyleValues.Thin;
+			m_Range.Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
 			return true;
 		}
 
@@ -187,6 +182,6 @@ namespace Microsoft.Office.Interop.Excel
 
 		internal Font( IXLFont i_Font ) { m_Font = i_Font; }
 
-		public object Bold { get { return m_Font.Bold; } set { m_Font.Bold = Convert.ToBoolean( value ); } }
+		public object Bold { set { m_Font.Bold = Convert.ToBoolean( value ); } }
 	}
 }

@@ -71,6 +71,9 @@ namespace Desktop.Tests
 		{
 			if (s_invoker != null)
 				return;
+			// MainForm saves its settings in the user's data folder: the tests use one of their own,
+			// as StartTests gives the program a HOME of its own.
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "catc-tests-home"));
 			ManualResetEvent ready = new ManualResetEvent(false);
 			Thread t = new Thread(() =>
 			{

@@ -96,7 +96,7 @@ namespace Desktop.Tests
 				app.Click("AddButton");
 				app.Answer(App.Msg("No"));
 				app.Click("NewMenuItem");
-				Assert.Equal(1, app.Account.Events.Count);
+				Assert.Single(app.Account.Events);
 				Assert.Equal(Title, app.Main.Text);
 
 				app.Answer(App.Dlg<EventForm>(f => fill(f, "20", true, 1, "two")), App.File(a));
@@ -278,7 +278,9 @@ namespace Desktop.Tests
 				{
 					fill(f, "700", false, 2, "rent");
 					App.Get<ComboBox>(f, "PeriodBox").SelectedIndex = (int)CFPeriod.Month;
-					App.Get<CheckBox[]>(App.Get<MonthDaysForm>(f, "m_MonthDaysForm"), "m_DayBoxes")[27].Checked = true;
+					CheckBox[] days = App.Get<CheckBox[]>(App.Get<MonthDaysForm>(f, "m_MonthDaysForm"), "m_DayBoxes");
+					Assert.DoesNotContain(days, d => d.Checked); // the weekly's days are not carried over
+					days[27].Checked = true;
 					App.Get<CheckBox>(f, "EndOfYearCBox").Checked = true;
 				}));
 				App.Click(tab, "AddRecButton");
@@ -428,6 +430,11 @@ namespace Desktop.Tests
 				Assert.Equal(CFPeriod.Month, back.Period);
 				Assert.Equal(new[] { "", "pay", "rent", "rent", "rent" }, app.Account.Events.Select(e => e.Description));
 				Assert.All(app.Account.Events.Where(e => e.Description == "rent"), e => Assert.Same(back, e.Recurrent));
+
+				app.Answer(App.Msg("No"), App.File(plan.FileName), App.Msg("OK"), App.Dlg<EventForm>(f => { fill(f, "9", true, 1, "after"); ok(f); }));
+				app.Click("ImportFromExcelMenuItem");
+				app.Click("AddButton"); // a failed import leaves a new plan to work on
+				Assert.Equal("9", app.Balance);
 			}, a => App.Settings("EnableImportFromExcel", true));
 		}
 

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using CashFlowPlanner.Model;
 using Xunit;
 
@@ -59,6 +61,22 @@ namespace Model.Tests
 			Assert.Equal(new[] { Start, adj, food, rent }, Acc.Events);
 			Assert.Equal(1000, adj.AmountDouble);
 			Assert.Equal(750, rent.BalanceDouble);
+		}
+
+		[Fact]
+		public void AwakeAfterRead_AnyNumberOfTimes_LeavesOneFilteredListAndOneOfEachHandler()
+		{
+			Plan.AwakeAfterRead();
+			Plan.AwakeAfterRead();
+			Assert.Single(Handlers(Acc.Filter, "m_OnShrink"));
+			Assert.Single(Handlers(Acc, "m_OnCurBalanceChange"));
+			Assert.Single(Handlers(Plan.TypeList, "m_OnDeleteEventType"));
+			Assert.Equal(2, Handlers(Plan.TypeList, "m_OnAddEventType").Length); // the plan's and the statistics filter's
+		}
+
+		static Delegate[] Handlers(object i_owner, string i_field)
+		{
+			return ((Delegate)i_owner.GetType().GetField(i_field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(i_owner)).GetInvocationList();
 		}
 	}
 }

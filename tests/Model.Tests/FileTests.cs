@@ -42,6 +42,7 @@ namespace Model.Tests
 			Assert.Equal(Plan.StatsSettings.From, back.StatsSettings.From);
 
 			back.TypeList.GetOrCreateType(CFDirection.Income, "Salary").Name = "Pay";
+			Assert.True(back.Modified);
 			back.MainAccount.Filter.MinAmount = 0; // the read plan's views follow changes, renames too
 			Assert.Equal(5, back.MainAccount.FilteredEvents.Count);
 			back.MainAccount.RemoveEvent(back.MainAccount.Events[0], true, false);

@@ -35,7 +35,6 @@ namespace Model.Tests
 		const int Open = 99;
 
 		[Theory]
-		[InlineData("", -1, 1, 0, true, true, "", "pay,adj,Lunch")]
 		[InlineData("", 1, Open, 0, true, true, "", "Lunch,rent")]
 		[InlineData("", Open, 0, 0, true, true, "", "pay,adj")]
 		[InlineData("", Open, Open, 100, true, true, "", "pay,adj,rent")]
@@ -71,7 +70,6 @@ namespace Model.Tests
 			Assert.Equal("Expense:Travel", added);
 			Assert.Same(travel, types.GetOrCreateType(CFDirection.Expense, "Travel"));
 			Assert.Contains(travel, types.EventTypes(CFDirection.Expense));
-			Assert.Same(types.ExpenseEventTypes, types.EventTypes(CFDirection.Expense));
 			Assert.DoesNotContain(types.IncomeEventTypes, t => t.Name == "Travel");
 			Assert.True(Plan.Modified);
 

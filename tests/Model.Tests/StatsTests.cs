@@ -21,6 +21,7 @@ namespace Model.Tests
 			Add(CFDirection.Expense, "Travel", 200, new DateTime(2024, 4, 2)); // a type made after the plan
 			Add(CFDirection.Income, "Reimbursement", 500, new DateTime(2024, 4, 30));
 			Add(CFDirection.Expense, "Food", 50, new DateTime(2024, 5, 1));
+			Add(CFDirection.Expense, "Gift", 0, new DateTime(2024, 3, 2)); // a zero amount adds no row
 			CFStatsSettings settings = Plan.StatsSettings;
 			settings.From = new DateTime(2024, 2, 1);
 			settings.To = new DateTime(2024, 4, 30);

@@ -53,9 +53,13 @@ namespace CashFlowPlanner.Model
 		/// </summary>
 		public void AwakeAfterRead()
 		{
-			m_FilteredList = new CFFilteredEventList();
+			// Made once, so no earlier list stays hooked to the filter.
+			if (m_FilteredList == null)
+			{
+				m_FilteredList = new CFFilteredEventList();
+				m_FilteredList.Filter = m_Filter;
+			}
 			m_Filter.AwakeAfterRead();
-			m_FilteredList.Filter = m_Filter;
 			m_FilteredList.InitFromList(m_Events);
 			foreach (CFEvent ev in m_Events)
 				ev.m_Account = this;

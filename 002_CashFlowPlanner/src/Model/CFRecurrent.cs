@@ -20,7 +20,21 @@ namespace CashFlowPlanner.Model
 
 		public DateTime UntilDate { get { return m_UntilDate; } set { m_UntilDate = value; notifyPropertyChanged("UntilDate"); } }
 
-		public CFPeriod Period { get { return m_Period; } set { m_Period = value; notifyPropertyChanged("Period"); } }
+		/// <summary>
+		/// Week days and month days share Numbers, so a change between a week, a month and another
+		/// period clears them.
+		/// </summary>
+		public CFPeriod Period
+		{
+			get { return m_Period; }
+			set
+			{
+				if (PeriodUtil.IsWeekPeriod(value) != PeriodUtil.IsWeekPeriod(m_Period) || PeriodUtil.IsMonthPeriod(value) != PeriodUtil.IsMonthPeriod(m_Period))
+					m_Numbers.Clear();
+				m_Period = value;
+				notifyPropertyChanged("Period");
+			}
+		}
 
 		public string PeriodName { get { return PeriodUtil.AsString(m_Period); } }
 

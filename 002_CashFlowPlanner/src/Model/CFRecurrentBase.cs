@@ -130,8 +130,7 @@ namespace CashFlowPlanner.Model {
 
 	/// <summary>
 	/// Describes what saving will do. A new event (i_original null) previews up to 12 dates; an
-	/// edited one lists its existing and passed entries, then the removal and, unless deleting,
-	/// the re-creation.
+	/// edited one lists its existing and passed entries, then the removal and the re-creation.
 	/// </summary>
 	public static string GetCorrectDetails(CFRecurrent i_original, CFRecurrent i_edited, bool i_onlyFuture, bool i_delete) {
 	    int num;
@@ -146,8 +145,6 @@ namespace CashFlowPlanner.Model {
 	    i_original.PreviewPassedEvents(out num, out dates, out amount, 2);
 	    details += detailsLine(CultResources.STR_Rec_PassedEvents, num, dates, amount);
 	    i_original.PreviewPropagateRemove(out num, out dates, out amount, i_onlyFuture, 2);
-	    if (i_delete)
-		return details + detailsLine(CultResources.STR_Rec_EventsToDelete, num, dates, amount);
 	    details += detailsLine(CultResources.STR_Rec_EventsToDiscard, num, dates, amount);
 	    i_edited.PreviewPropagateInsert(out num, out dates, out amount, i_onlyFuture, 2);
 	    return details + detailsLine(CultResources.STR_Rec_EventsToReCreate, num, dates, amount);

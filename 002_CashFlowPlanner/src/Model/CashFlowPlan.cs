@@ -134,7 +134,8 @@ namespace CashFlowPlanner.Model
 
 		/// <summary>
 		/// Rebuilds what files do not keep, and links the plan to its parts so any change marks it
-		/// modified.
+		/// modified. Each handler is removed before it is added, so it is hooked once however often
+		/// this runs.
 		/// </summary>
 		public void AwakeAfterRead()
 		{
@@ -142,13 +143,20 @@ namespace CashFlowPlanner.Model
 			foreach (CFAccount account in m_Accounts)
 			{
 				account.AwakeAfterRead();
+				account.OnCurBalanceChange -= setModified;
 				account.OnCurBalanceChange += setModified;
 			}
 			m_StatsSettings.Filter.AwakeAfterRead();
+			m_TypeList.OnAddEventType -= typesChanged;
 			m_TypeList.OnAddEventType += typesChanged;
 			// The statistics have no type choice on the desktop: new types are counted.
+			m_TypeList.OnAddEventType -= m_StatsSettings.Filter.AddEventType;
 			m_TypeList.OnAddEventType += m_StatsSettings.Filter.AddEventType;
+			m_TypeList.OnDeleteEventType -= typesChanged;
 			m_TypeList.OnDeleteEventType += typesChanged;
+			foreach (CFDirection dir in new[] { CFDirection.Income, CFDirection.Expense })
+				foreach (CFEventType etype in m_TypeList.EventTypes(dir))
+					typesChanged(dir, etype);
 			m_Password.m_OnChange = setModified;
 			m_Modified = modified;
 		}
@@ -158,7 +166,17 @@ namespace CashFlowPlanner.Model
 			m_Modified = true;
 		}
 
+		/// <summary>
+		/// A type that is read or added is also heard when it is renamed.
+		/// </summary>
 		private void typesChanged(CFDirection i_dir, CFEventType i_etype)
+		{
+			i_etype.EventTypeChanged -= typeRenamed;
+			i_etype.EventTypeChanged += typeRenamed;
+			m_Modified = true;
+		}
+
+		private void typeRenamed(string i_oldName, CFEventType i_etype)
 		{
 			m_Modified = true;
 		}

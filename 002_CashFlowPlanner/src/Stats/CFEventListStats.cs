@@ -31,7 +31,8 @@ namespace CashFlowPlanner.Stats
 
 		public void AddEvent(CFEvent i_event)
 		{
-			if (m_settings != null && !m_settings.Filter.Check(i_event))
+			// A zero amount, which StatsBase.AddAmount skips, adds no row either.
+			if (i_event.AmountDouble == 0 || m_settings != null && !m_settings.Filter.Check(i_event))
 				return;
 			CFEventStats stat;
 			if (!m_StatsDic.TryGetValue(i_event.EventTypeName, out stat))

@@ -19,6 +19,7 @@ namespace CashFlowPlanner.Forms
 			InitializeComponent();
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			NameLabel = new Label();
@@ -55,5 +56,6 @@ namespace CashFlowPlanner.Forms
 			ResumeLayout(false);
 			PerformLayout();
 		}
+		#endregion
 	}
 }

@@ -86,6 +86,7 @@ namespace CashFlowPlanner.Forms
 			}
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			label1 = new Label();
@@ -141,5 +142,6 @@ namespace CashFlowPlanner.Forms
 			ResumeLayout(false);
 			PerformLayout();
 		}
+		#endregion
 	}
 }

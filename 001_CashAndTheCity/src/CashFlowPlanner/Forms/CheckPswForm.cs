@@ -40,6 +40,7 @@ namespace CashFlowPlanner.Forms
 			}
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			label1 = new Label();
@@ -88,5 +89,6 @@ namespace CashFlowPlanner.Forms
 			ResumeLayout(false);
 			PerformLayout();
 		}
+		#endregion
 	}
 }

@@ -16,24 +16,14 @@ namespace CashFlowPlanner.Forms
 		/// <summary>
 		/// Set while the boxes are filled from an event, so that raises no FormDataChanged.
 		/// </summary>
-		private bool m_isLoading = false;
+		private bool m_IsLoading = false;
 
 		public event EventHandler FormDataChanged;
 
 		protected DaysFormBase(int i_slots)
 		{
-			panel1 = new FlowLayoutPanel();
-			panel1.Dock = DockStyle.Fill;
-			panel1.AutoScroll = true;
 			m_DayBoxes = new CheckBox[i_slots];
-			for (int i = 0; i < i_slots; i++)
-			{
-				m_DayBoxes[i] = new CheckBox();
-				initBox(m_DayBoxes[i], i);
-				m_DayBoxes[i].CheckedChanged += new EventHandler(DayBox_CheckedChanged);
-				panel1.Controls.Add(m_DayBoxes[i]);
-			}
-			Controls.Add(panel1);
+			InitializeComponent();
 		}
 
 		/// <summary>
@@ -48,18 +38,15 @@ namespace CashFlowPlanner.Forms
 			get { return panel1; }
 		}
 
-		/// <summary>
-		/// Numbers that belong to no slot (left by another period) are ignored.
-		/// </summary>
 		public void Event2Form(CFRecurrent i_event)
 		{
-			m_isLoading = true;
+			m_IsLoading = true;
 			try
 			{
 				for (int i = 0; i < m_DayBoxes.Length; i++)
 					m_DayBoxes[i].Checked = i_event.Numbers.Contains(slotToNumber(i));
 			}
-			finally { m_isLoading = false; }
+			finally { m_IsLoading = false; }
 		}
 
 		public void Form2Event(CFRecurrent o_event)
@@ -74,8 +61,28 @@ namespace CashFlowPlanner.Forms
 
 		private void DayBox_CheckedChanged(object sender, EventArgs e)
 		{
-			if (!m_isLoading && FormDataChanged != null)
+			if (!m_IsLoading && FormDataChanged != null)
 				FormDataChanged(sender, e);
 		}
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// The constructor sizes m_DayBoxes first; one box per slot.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			panel1 = new FlowLayoutPanel();
+			panel1.Dock = DockStyle.Fill;
+			panel1.AutoScroll = true;
+			for (int i = 0; i < m_DayBoxes.Length; i++)
+			{
+				m_DayBoxes[i] = new CheckBox();
+				initBox(m_DayBoxes[i], i);
+				m_DayBoxes[i].CheckedChanged += new EventHandler(DayBox_CheckedChanged);
+				panel1.Controls.Add(m_DayBoxes[i]);
+			}
+			Controls.Add(panel1);
+		}
+		#endregion
 	}
 }

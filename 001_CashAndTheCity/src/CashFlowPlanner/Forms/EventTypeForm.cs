@@ -114,6 +114,7 @@ namespace CashFlowPlanner.Forms
 			}
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			label1 = new Label();
@@ -164,5 +165,6 @@ namespace CashFlowPlanner.Forms
 			ResumeLayout(false);
 			PerformLayout();
 		}
+		#endregion
 	}
 }

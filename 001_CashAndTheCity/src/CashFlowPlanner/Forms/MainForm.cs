@@ -786,6 +786,9 @@ namespace CashFlowPlanner.Forms
 			catch (Exception ex)
 			{
 				MessageBox.Show(String.Format(CultResources.STR_CantOpenFileMsg, sFileName) + "\n" + ex.Message, CultResources.STR_Error, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				// The old plan is gone and the reader's is not bound: go on with a new plan.
+				m_Plan = null;
+				createNewPlan();
 			}
 			finally
 			{

@@ -72,11 +72,7 @@ namespace CashFlowPlanner.Forms
             // Mono's grid removes the selected rows on Delete by itself, without UserDeletingRow,
             // so the key is taken here and goes through the same confirmation.
             EventsGrid.AllowUserToDeleteRows = false;
-            EventsGrid.KeyDown += delegate(object sender, KeyEventArgs e)
-            {
-                if (e.KeyCode == Keys.Delete && EventsBindingSource.Current is CFEvent)
-                    confirmAndDeleteEvent((CFEvent)EventsBindingSource.Current);
-            };
+            EventsGrid.KeyDown += new KeyEventHandler(EventsGrid_KeyDown);
 
             HandleUISettingsChange();
         }
@@ -734,6 +730,13 @@ namespace CashFlowPlanner.Forms
 
             // I have delete it so cancel user delete
             e.Cancel = true;
+        }
+
+        // when the Delete key is pressed on the grid
+        private void EventsGrid_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete && EventsBindingSource.Current is CFEvent)
+                confirmAndDeleteEvent((CFEvent)EventsBindingSource.Current);
         }
 
         // ask for confirmation, then delete the event

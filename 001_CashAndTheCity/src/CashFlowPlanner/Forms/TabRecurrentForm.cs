@@ -112,12 +112,10 @@ namespace CashFlowPlanner.Forms
 		}
 
 		/// <summary>
-		/// The grid is refreshed by hand in case the plan's list does not report its changes.
 		/// A recurrent no longer in the list selects nothing.
 		/// </summary>
 		private void refreshAndSelect(CFRecurrent i_rec)
 		{
-			RecurrentBindingSource.ResetBindings(false);
 			RecurrentGrid.ClearSelection();
 			int idx = i_rec == null ? -1 : RecurrentBindingSource.IndexOf(i_rec);
 			if (idx >= 0)
@@ -206,6 +204,7 @@ namespace CashFlowPlanner.Forms
 			return button;
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			panel1 = new Panel();
@@ -257,5 +256,6 @@ namespace CashFlowPlanner.Forms
 			((System.ComponentModel.ISupportInitialize)RecurrentGrid).EndInit();
 			ResumeLayout(false);
 		}
+		#endregion
 	}
 }

@@ -32,17 +32,17 @@ namespace CashFlowPlanner.Forms
 		/// <summary>
 		/// Set while the controls are filled from code, so their handlers do nothing.
 		/// </summary>
-		private bool m_isLoading = false;
+		private bool m_IsLoading = false;
 
 		public TabSettingsForm()
 		{
 			InitializeComponent();
 
-			m_isLoading = true;
+			m_IsLoading = true;
 			ShowDecimalsCBox.Checked = Settings.Default.ShowDecimals;
 			AutoOpenLastCBox.Checked = Settings.Default.AutoOpenLast;
 			ImportFromExcelCBox.Checked = Settings.Default.EnableImportFromExcel;
-			m_isLoading = false;
+			m_IsLoading = false;
 		}
 
 		/// <summary>
@@ -62,9 +62,9 @@ namespace CashFlowPlanner.Forms
 		public void BindToPlan(CashFlowPlan i_Plan)
 		{
 			m_Plan = i_Plan;
-			m_isLoading = true;
+			m_IsLoading = true;
 			LockCBox.Checked = !m_Plan.Password.IsEmpty();
-			m_isLoading = false;
+			m_IsLoading = false;
 			LockCBox.Enabled = true;
 			TypesGroup.Enabled = true;
 			refreshTypeLists();
@@ -81,7 +81,7 @@ namespace CashFlowPlanner.Forms
 
 		private void ShowDecimalsCBox_CheckedChanged(object sender, EventArgs e)
 		{
-			if (m_isLoading)
+			if (m_IsLoading)
 				return;
 			MainForm._SetShowDecimals(ShowDecimalsCBox.Checked);
 			if (m_OnUISettingsChange != null)
@@ -90,7 +90,7 @@ namespace CashFlowPlanner.Forms
 
 		private void AutoOpenLastCBox_CheckedChanged(object sender, EventArgs e)
 		{
-			if (!m_isLoading)
+			if (!m_IsLoading)
 				Settings.Default.AutoOpenLast = AutoOpenLastCBox.Checked;
 		}
 
@@ -99,7 +99,7 @@ namespace CashFlowPlanner.Forms
 		/// </summary>
 		private void ImportFromExcelCBox_CheckedChanged(object sender, EventArgs e)
 		{
-			if (m_isLoading)
+			if (m_IsLoading)
 				return;
 			Settings.Default.EnableImportFromExcel = ImportFromExcelCBox.Checked;
 			MessageBox.Show(CultResources.STR_MsgRestartProgram, CultResources.STR_AppLongName,
@@ -112,7 +112,7 @@ namespace CashFlowPlanner.Forms
 		/// </summary>
 		private void LockCBox_CheckedChanged(object sender, EventArgs e)
 		{
-			if (m_isLoading || m_Plan == null)
+			if (m_IsLoading || m_Plan == null)
 				return;
 			if (LockCBox.Checked)
 			{
@@ -127,9 +127,9 @@ namespace CashFlowPlanner.Forms
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 					m_Plan.Password.Set("");
 			}
-			m_isLoading = true;
+			m_IsLoading = true;
 			LockCBox.Checked = !m_Plan.Password.IsEmpty();
-			m_isLoading = false;
+			m_IsLoading = false;
 		}
 
 		/// <summary>
@@ -257,6 +257,7 @@ namespace CashFlowPlanner.Forms
 			return list;
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			panel1 = new FlowLayoutPanel();
@@ -290,5 +291,6 @@ namespace CashFlowPlanner.Forms
 			Name = "TabSettingsForm";
 			ShowInTaskbar = false;
 		}
+		#endregion
 	}
 }

@@ -39,7 +39,7 @@ namespace CashFlowPlanner.Forms
 		/// Counts the control handlers running, so the figures are worked out once, when the
 		/// outermost one ends, and not for every control the logic moves.
 		/// </summary>
-		private int m_iNesting = 0;
+		private int m_Nesting = 0;
 
 		public TabStatsForm()
 		{
@@ -83,10 +83,10 @@ namespace CashFlowPlanner.Forms
 				OnlyFutureCBox.Checked = false;
 				return;
 			}
-			m_iNesting++;
+			m_Nesting++;
 			try { i_handler(); }
-			finally { m_iNesting--; }
-			if (m_iNesting == 0)
+			finally { m_Nesting--; }
+			if (m_Nesting == 0)
 				Recalculate();
 		}
 
@@ -101,9 +101,9 @@ namespace CashFlowPlanner.Forms
 			m_Logic.Account = m_Plan.MainAccount;
 			m_Logic.Settings = m_Plan.StatsSettings;
 			// Setting the pickers runs the date handlers, which tick the matching boxes.
-			m_iNesting++;
+			m_Nesting++;
 			try { m_Logic.Data2UI(); }
-			finally { m_iNesting--; }
+			finally { m_Nesting--; }
 			Recalculate();
 		}
 
@@ -164,6 +164,22 @@ namespace CashFlowPlanner.Forms
 		}
 
 		/// <summary>
+		/// A caption and its date picker; i_leftMargin is the caption's left margin.
+		/// </summary>
+		private DateTimePicker addDatePicker(Control i_parent, string i_caption, int i_leftMargin)
+		{
+			Label label = new Label();
+			label.AutoSize = true;
+			label.Margin = new Padding(i_leftMargin, 6, 3, 0);
+			label.Text = i_caption;
+			i_parent.Controls.Add(label);
+			DateTimePicker picker = new DateTimePicker();
+			picker.Width = 235;
+			i_parent.Controls.Add(picker);
+			return picker;
+		}
+
+		/// <summary>
 		/// A captioned list; the first column is the name, the others are right-aligned figures.
 		/// </summary>
 		private ListView addList(string i_caption, int i_col, int i_row, int i_rowSpan, params string[] i_columns)
@@ -183,6 +199,7 @@ namespace CashFlowPlanner.Forms
 			return list;
 		}
 
+		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
 			panel1 = new TableLayoutPanel();
@@ -200,24 +217,10 @@ namespace CashFlowPlanner.Forms
 			FlowLayoutPanel dates = new FlowLayoutPanel();
 			dates.AutoSize = true;
 			dates.Dock = DockStyle.Fill;
-			Label label1 = new Label();
-			label1.AutoSize = true;
-			label1.Margin = new Padding(3, 6, 3, 0);
-			label1.Text = "From:";
-			dates.Controls.Add(label1);
-			StatFromDTPicker = new DateTimePicker();
-			StatFromDTPicker.Width = 235;
-			dates.Controls.Add(StatFromDTPicker);
+			StatFromDTPicker = addDatePicker(dates, "From:", 3);
 			Jan1stCBox = addCheckBox(dates, "Jan 1st");
 			FromTodayCBox = addCheckBox(dates, "Today");
-			Label label2 = new Label();
-			label2.AutoSize = true;
-			label2.Margin = new Padding(20, 6, 3, 0);
-			label2.Text = "To:";
-			dates.Controls.Add(label2);
-			StatToDTPicker = new DateTimePicker();
-			StatToDTPicker.Width = 235;
-			dates.Controls.Add(StatToDTPicker);
+			StatToDTPicker = addDatePicker(dates, "To:", 20);
 			Dec31stCBox = addCheckBox(dates, "Dec 31st");
 			ToTodayCBox = addCheckBox(dates, "Today");
 			OnlyPastCBox = addCheckBox(dates, "Only past");
@@ -241,5 +244,6 @@ namespace CashFlowPlanner.Forms
 			Name = "TabStatsForm";
 			ShowInTaskbar = false;
 		}
+		#endregion
 	}
 }
