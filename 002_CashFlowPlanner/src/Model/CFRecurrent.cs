@@ -61,13 +61,14 @@ namespace CashFlowPlanner.Model
 			get
 			{
 				string str = "";
+				bool week = PeriodUtil.IsWeekPeriod(m_Period);
 				if (usesNumbers())
 				{
-					for (int i = 0; i < (PeriodUtil.IsWeekPeriod(m_Period) ? 7 : 31); i++)
+					for (int i = 0; i < (week ? 7 : 31); i++)
 					{
-						int number = PeriodUtil.IsWeekPeriod(m_Period) ? (int)Utils.DateUtil.Int2DayOfWeek(i) : i + 1;
+						int number = week ? (int)Utils.DateUtil.Int2DayOfWeek(i) : i + 1;
 						if (m_Numbers.Contains(number))
-							str += ((str == "") ? "" : ", ") + (PeriodUtil.IsWeekPeriod(m_Period) ? Utils.DateUtil.AbbreviatedDayName(number) : number.ToString());
+							str += ((str == "") ? "" : ", ") + (week ? Utils.DateUtil.AbbreviatedDayName(number) : number.ToString());
 					}
 				}
 				return str;

@@ -72,7 +72,7 @@ namespace CashFlowPlanner.Forms
 			if (DialogResult == DialogResult.OK)
 			{
 				double dBalance;
-				if (BalanceBox.Text.Trim() == "" || !Double.TryParse(BalanceBox.Text, out dBalance))
+				if (!Double.TryParse(BalanceBox.Text, out dBalance))
 				{
 					MessageBox.Show(this, CultResources.STR_ErrorNoBalance, CultResources.STR_ErrorAdjustingBalanceTitle,
 						MessageBoxButtons.OK, MessageBoxIcon.Error);

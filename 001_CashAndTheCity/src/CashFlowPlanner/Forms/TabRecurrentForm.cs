@@ -78,7 +78,7 @@ namespace CashFlowPlanner.Forms
 				CFRecurrent rec = recurrentForm.Event;
 				rec.Account = m_Plan.MainAccount;
 				m_Plan.AddRecurrent(rec, recurrentForm.OnlyFutureRB.Checked, true);
-				refreshAndSelect(rec);
+				selectRecurrent(rec);
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace CashFlowPlanner.Forms
 					m_Plan.RemoveRecurrent(i_rec, recurrentForm.OnlyFutureRB.Checked);
 				else
 					m_Plan.UpdateRecurrent(i_rec, recurrentForm.OnlyFutureRB.Checked);
-				refreshAndSelect(i_rec);
+				selectRecurrent(i_rec);
 			}
 		}
 
@@ -107,14 +107,14 @@ namespace CashFlowPlanner.Forms
 			if (answer == DialogResult.OK)
 			{
 				m_Plan.RemoveRecurrent(i_rec, true);
-				refreshAndSelect(null);
+				selectRecurrent(null);
 			}
 		}
 
 		/// <summary>
 		/// A recurrent no longer in the list selects nothing.
 		/// </summary>
-		private void refreshAndSelect(CFRecurrent i_rec)
+		private void selectRecurrent(CFRecurrent i_rec)
 		{
 			RecurrentGrid.ClearSelection();
 			int idx = i_rec == null ? -1 : RecurrentBindingSource.IndexOf(i_rec);

@@ -235,26 +235,24 @@ namespace CashFlowPlanner.Forms
 			FlowLayoutPanel buttons = new FlowLayoutPanel();
 			buttons.AutoSize = true;
 			buttons.WrapContents = false;
-			string[] texts = { "Add...", "Rename...", "Delete" };
-			for (int i = 0; i < 3; i++)
+			addButton(buttons, "Add...", delegate { callEventTypeDialog(i_dir, null); });
+			addButton(buttons, "Rename...", delegate
 			{
-				Button button = new Button();
-				button.AutoSize = true;
-				button.Text = texts[i];
-				int iButton = i;
-				button.Click += delegate
-				{
-					if (iButton == 0)
-						callEventTypeDialog(i_dir, null);
-					else if (iButton == 2)
-						deleteEventType(i_dir);
-					else if (list.SelectedItem != null)
-						callEventTypeDialog(i_dir, list.SelectedItem as CFEventType);
-				};
-				buttons.Controls.Add(button);
-			}
+				if (list.SelectedItem != null)
+					callEventTypeDialog(i_dir, list.SelectedItem as CFEventType);
+			});
+			addButton(buttons, "Delete", delegate { deleteEventType(i_dir); });
 			i_table.Controls.Add(buttons, i_col, 2);
 			return list;
+		}
+
+		private void addButton(Control i_parent, string i_text, EventHandler i_handler)
+		{
+			Button button = new Button();
+			button.AutoSize = true;
+			button.Text = i_text;
+			button.Click += i_handler;
+			i_parent.Controls.Add(button);
 		}
 
 		#region Windows Form Designer generated code
