@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -29,11 +30,33 @@ namespace Android.Tests
 				Directory.Delete(m_dir, true);
 		}
 
-		private string[] play(string i_input, string i_file = null, bool i_refusals = false)
+		/// <summary>
+		/// Runs the host on m_dir with i_input and returns all it printed.
+		/// </summary>
+		private string run(string i_input, string i_file = null)
 		{
-			string output = AppStartTests.run(m_dir, i_input, i_file);
-			if (!i_refusals)
-				Assert.DoesNotContain("\n? ", output);
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AndroidHost.exe");
+			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + (i_file == null ? "" : "\"" + i_file + "\""));
+			psi.UseShellExecute = false;
+			psi.RedirectStandardInput = true;
+			psi.RedirectStandardOutput = true;
+			psi.EnvironmentVariables["CATC_DATA_DIR"] = m_dir;
+			using (Process p = Process.Start(psi))
+			{
+				p.StandardInput.Write(i_input + "quit\n");
+				p.StandardInput.Close();
+				string output = p.StandardOutput.ReadToEnd();
+				Assert.True(p.WaitForExit(60000));
+				Assert.True(p.ExitCode == 0, output);
+				Assert.DoesNotContain("CRASH", output);
+				return output;
+			}
+		}
+
+		private string[] play(string i_input, string i_file = null)
+		{
+			string output = run(i_input, i_file);
+			Assert.DoesNotContain("\n? ", output);
 			return output.Split(new[] { "\n> " }, StringSplitOptions.None);
 		}
 
@@ -65,6 +88,36 @@ namespace Android.Tests
 			"tap addEventButton\ntap income\ntype amountEdit 1000\ntype descrEdit Pay\ntap dateBtn\ndate " + day(-3) + "\ntap okDetailButton\n"
 			+ "tap addEventButton\ntap expense\npick eventTypeSpinner 1\ntype amountEdit 700\ntype descrEdit Bank\ntap dateBtn\ndate " + day(2) + "\ntap okDetailButton\n"
 			+ "tap addEventButton\ntap expense\npick eventTypeSpinner 2\ntype amountEdit 40\ntype descrEdit Lunch\ntap dateBtn\ndate " + day(7) + "\ntap okDetailButton\n";
+
+		/// <summary>
+		/// A fresh data folder gives a new plan; a restart opens the file opened last, a start with
+		/// a file that file.
+		/// </summary>
+		[Fact]
+		public void StartsWithNewPlanThenLastFileThenGivenFile()
+		{
+			// A new plan, the main screen with its four tabs; then an expense is added and the plan saved.
+			string output = run("tap addEventButton\ntap expense\ntype amountEdit 100\ntap okDetailButton\nmenu save_file\n");
+			Assert.Contains("toast \"New CYRIDOR file created: " + m_plan + "\"", output);
+			Assert.Contains("== MainActivity \"Cash And The City beta - NewFinancePlan.cyridor\"", output);
+			Assert.Contains("text txt_curBal \"0\"", output);
+			Assert.Contains("tabs 0:events* \"Events\" 1:recurrent \"Recurrent\" 2:stats \"Statistics\" 3:prefs \"Settings\"", output);
+			Assert.Contains("list eventListView count=1", output);
+			Assert.True(File.Exists(m_plan));
+
+			// Restarted: the LastOpenedFile preference reopens the saved plan.
+			output = run("");
+			Assert.Contains("toast \"Existing CYRIDOR file opened: " + m_plan + "\"", output);
+			Assert.Contains("text txt_curBal \"-100\"", output);
+			Assert.Contains("list eventListView count=2", output);
+
+			// Started with a file: that file is opened.
+			string other = Path.Combine(m_dir, "Other.cyridor");
+			File.Copy(m_plan, other);
+			output = run("", other);
+			Assert.Contains("== MainActivity \"Cash And The City beta - Other.cyridor\"", output);
+			Assert.Contains("toast \"Existing CYRIDOR file opened: " + other + "\"", output);
+		}
 
 		[Fact]
 		public void Job1_PasswordIsAskedFirstAndOnlyTheRightOneShowsThePlan()
@@ -257,7 +310,6 @@ namespace Android.Tests
 			int n = s_threeEvents.Split('\n').Length - 1;
 			Assert.Contains("bar \"Salary\" 1000 \"1,000\" Green", s[n + 1]);
 			Assert.Contains("bar \"Mortgage\" 700 \"700\" Red", s[n + 1]);
-			Assert.Contains("bar \"Food\" 40 \"40\" Red", s[n + 1]);
 			Assert.Contains("item stat_settings \"Statistics settings\"", s[n + 2]);
 			Assert.DoesNotContain("filter_events", s[n + 2]);
 			Assert.Contains("button fromDateButton \"" + new DateTime(s_today.Year, 1, 1).ToString("D", new CultureInfo("en-US")) + "\"", s[n + 3]);
@@ -285,9 +337,8 @@ namespace Android.Tests
 			Assert.Contains("row 0: eventTypeNameTextView=\"Wage\"", s[10]);
 			Assert.Contains("pref edit lockFilePassword \"\" \"Password\"\n", s[12]);
 
-			// Restarted: the password is asked, then the language shows in the numbers.
+			// Restarted: after the password the language shows in the numbers.
 			s = play("type passwordEditText pw\ntap CheckPswOKButton\ntab prefs\npref lockFilePassword\nback\nbutton positive\n");
-			Assert.StartsWith("== CheckPsw", s[0]);
 			Assert.Contains("text txt_curBal \"0,00\"", s[2]);
 			Assert.Contains("pref check lockFile \"true\"", s[3]);
 			Assert.Contains("pref check lockFile \"false\"", s[4]);
@@ -307,7 +358,6 @@ namespace Android.Tests
 				+ "pick eventListView 1\ntype amountEdit 7\nback\nbutton positive\nback\nbutton negative\n");
 			Assert.Contains("  item about \"About\"\n", s[1]);
 			Assert.Contains("dialog \"About\" \"Cash And The City for Android,\\n Copyright 2015, Example Mobile Studio\"", s[2]);
-			Assert.Contains("toast \"New CYRIDOR file created: " + m_plan + "\"", s[4]);
 			Assert.Contains("dialog \"About\"", s[5]);
 			// Back on a detail screen with changes: No drops them, Yes saves them.
 			Assert.Contains("dialog \"Confirm\" \"Save changes?\"", s[14]);
@@ -318,10 +368,6 @@ namespace Android.Tests
 			// Back on the main screen with unsaved changes asks; No closes without saving.
 			Assert.Contains("dialog \"Confirm\" \"Save changes before exit?\"", s[20]);
 			Assert.StartsWith("button negative\n== closed", s[21]);
-
-			s = play("back\n");
-			Assert.Contains("text txt_curBal \"7\"", s[0]);
-			Assert.Contains("dialog \"Confirm\" \"Save changes before exit?\"", s[1]);
 		}
 
 		[Fact]

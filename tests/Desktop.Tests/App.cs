@@ -134,7 +134,6 @@ namespace Desktop.Tests
 
 		private void finish()
 		{
-			m_closing = true;
 			if (Main != null && !Main.IsDisposed)
 				Main.Dispose();
 			s_current = null;

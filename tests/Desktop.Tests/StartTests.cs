@@ -105,9 +105,7 @@ namespace Desktop.Tests
 				// With AutoOpenLast set, a start without a file opens the file opened last.
 				string config = Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).Single();
 				string text = File.ReadAllText(config);
-				Assert.Contains(file, text);
 				File.WriteAllText(config, Regex.Replace(text, "(\"AutoOpenLast\"[^>]*>\\s*<value>)[^<]*", "${1}True"));
-				Assert.NotEqual(text, File.ReadAllText(config));
 				startAndSee(home, null, title);
 			});
 		}

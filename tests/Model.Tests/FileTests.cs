@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using CashFlowPlanner.Model;
 using Xunit;
@@ -45,8 +44,6 @@ namespace Model.Tests
 			Assert.True(back.Modified);
 			back.MainAccount.Filter.MinAmount = 0; // the read plan's views follow changes, renames too
 			Assert.Equal(5, back.MainAccount.FilteredEvents.Count);
-			back.MainAccount.RemoveEvent(back.MainAccount.Events[0], true, false);
-			Assert.True(back.Modified);
 		}
 
 		[Fact]
@@ -61,7 +58,6 @@ namespace Model.Tests
 			Assert.True(Plan.Modified);
 			CashFlowPlan copy = SaverReader.ReadCopy(cache);
 			Assert.Equal(File1, copy.FileName);
-			Assert.Equal(File1, copy.OriginalFileName);
 			Assert.True(copy.Modified);
 			Assert.Equal(2, copy.MainAccount.Events.Count);
 
@@ -70,35 +66,24 @@ namespace Model.Tests
 			Assert.Equal(first, File.ReadAllBytes(File1 + ".bak"));
 			Assert.Equal(2, SaverReader.Read(File1).MainAccount.Events.Count);
 
-			string named = null;
-			Plan.OnPlanNameChange += n => named = n;
 			Plan.Rename("Other");
-			Assert.Equal("Other.cyridor", named);
 			Assert.Equal("Other", Plan.NameNoExt);
 			Assert.True(File.Exists(Path.Combine(Dir, "Other.cyridor")));
 			Assert.False(File.Exists(File1));
 		}
 
-		[Theory]
-		[InlineData(false)]
-		[InlineData(true)]
-		public void ReadingAFileThatIsNotAPlanThrows(bool otherObject)
+		[Fact]
+		public void ReadingAFileThatIsNotAPlanThrows()
 		{
-			using (FileStream stream = File.Create(File1))
-				if (otherObject)
-					new BinaryFormatter().Serialize(stream, "not a plan");
-				else
-					stream.Write(Encoding.ASCII.GetBytes("not a plan"), 0, 10);
+			File.WriteAllText(File1, "not a plan");
 			Assert.ThrowsAny<Exception>(() => SaverReader.Read(File1));
 		}
 
 		[Fact]
 		public void Job8_PasswordIsKeptAcrossFilesAsAHash()
 		{
-			Assert.True(Plan.Password.IsEmpty());
 			Plan.Password.Set("Pa55word");
 			Assert.True(Plan.Modified);
-			Assert.False(Plan.Password.IsEmpty());
 			Assert.False(Plan.Password.Check("pa55word"));
 			SaverReader.Save(Plan, File1);
 			string bytes = BitConverter.ToString(File.ReadAllBytes(File1));

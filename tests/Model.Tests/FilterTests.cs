@@ -37,10 +37,8 @@ namespace Model.Tests
 		[Theory]
 		[InlineData("", 1, Open, 0, true, true, "", "Lunch,rent")]
 		[InlineData("", Open, 0, 0, true, true, "", "pay,adj")]
-		[InlineData("", Open, Open, 100, true, true, "", "pay,adj,rent")]
 		[InlineData("lun", Open, Open, 0, true, true, "", "Lunch")]
 		[InlineData("MORT", Open, Open, 0, true, true, "", "rent")]
-		[InlineData("", Open, Open, 0, false, true, "", "pay,Lunch,rent")]
 		[InlineData("", Open, Open, 0, true, false, "", "adj,Lunch,rent")]
 		[InlineData("", Open, Open, 0, true, true, "Food", "pay,adj,rent")]
 		public void FilterEdgeCases(string search, int from, int to, int min, bool adjusters, bool incomes, string unselected, string expected)

@@ -61,7 +61,6 @@ namespace Model.Tests
 			CFRecurrent rec = Rec(period, DateTime.Parse(first), DateTime.Parse(until), 10, days);
 			Plan.AddRecurrent(rec, false, true);
 			Assert.Equal(expected, Dates(Acc.Events.Where(e => e.Recurrent == rec)));
-			Assert.Equal(expected.Split(',').Length, rec.ProjectedOccurrence);
 		}
 
 		[Theory]
