@@ -36,8 +36,8 @@ namespace Android.App
 
 	public enum Result
 	{
-		Canceled = 0,
-		Ok = -1
+		Canceled,
+		Ok
 	}
 
 	public class Application : Context
@@ -50,7 +50,7 @@ namespace Android.App
 		internal Intent m_intent;
 		internal Activity m_caller;
 		internal Activity m_parent;
-		internal int m_requestCode = -1;
+		internal int m_requestCode;
 		internal Result m_resultCode = Result.Canceled;
 		internal Intent m_resultData;
 		internal bool m_finishing;
@@ -349,7 +349,6 @@ namespace Android.App
 	public class Dialog : Java.Lang.Object
 	{
 		internal readonly Context m_context;
-		internal bool m_cancelable = true;
 
 		internal Dialog(Context i_context)
 		{
@@ -380,8 +379,8 @@ namespace Android.App
 		internal string[] m_items;
 		internal bool[] m_checkedItems;
 		internal EventHandler<DialogMultiChoiceClickEventArgs> m_multiChoice;
-		/// <summary>Positive, negative, neutral.</summary>
-		internal readonly Button[] m_buttons = new Button[3];
+		/// <summary>Positive, negative.</summary>
+		internal readonly Button[] m_buttons = new Button[2];
 
 		internal AlertDialog(Context i_context)
 			: base(i_context)
@@ -404,8 +403,7 @@ namespace Android.App
 
 		public Button GetButton(int whichButton)
 		{
-			int index = -1 - whichButton;
-			return index >= 0 && index < 3 && Device.Dialogs.Contains(this) ? m_buttons[index] : null;
+			return Device.Dialogs.Contains(this) ? m_buttons[whichButton] : null;
 		}
 
 		/// <summary>Ticks or unticks an item as the list does, writing the given array too.</summary>
@@ -422,12 +420,11 @@ namespace Android.App
 			private string m_title;
 			private string m_message;
 			private View m_view;
-			private bool m_cancelable = true;
 			private string[] m_items;
 			private bool[] m_checkedItems;
 			private EventHandler<DialogMultiChoiceClickEventArgs> m_multiChoice;
-			private readonly string[] m_buttonTexts = new string[3];
-			private readonly EventHandler<DialogClickEventArgs>[] m_handlers = new EventHandler<DialogClickEventArgs>[3];
+			private readonly string[] m_buttonTexts = new string[2];
+			private readonly EventHandler<DialogClickEventArgs>[] m_handlers = new EventHandler<DialogClickEventArgs>[2];
 
 			public Builder(Context context)
 			{
@@ -437,7 +434,7 @@ namespace Android.App
 			public Builder SetTitle(string title) { m_title = title; return this; }
 			public Builder SetMessage(string message) { m_message = message; return this; }
 			public Builder SetIcon(int iconId) { return this; }
-			public Builder SetCancelable(bool cancelable) { m_cancelable = cancelable; return this; }
+			public Builder SetCancelable(bool cancelable) { return this; }
 			public Builder SetView(View view) { m_view = view; return this; }
 
 			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { return button(0, text, handler); }
@@ -465,11 +462,10 @@ namespace Android.App
 				d.m_title = m_title;
 				d.m_message = m_message;
 				d.m_view = m_view;
-				d.m_cancelable = m_cancelable;
 				d.m_items = m_items;
 				d.m_checkedItems = m_checkedItems;
 				d.m_multiChoice = m_multiChoice;
-				for (int i = 0; i < 3; i++)
+				for (int i = 0; i < 2; i++)
 				{
 					EventHandler<DialogClickEventArgs> h = m_handlers[i];
 					if (m_buttonTexts[i] != null)

@@ -52,11 +52,6 @@ namespace Android.Net
 		}
 
 		public string Path { get { return System.Uri.UnescapeDataString(m_uri.AbsolutePath); } }
-
-		public override string ToString()
-		{
-			return m_uri.AbsoluteUri;
-		}
 	}
 }
 
@@ -157,8 +152,8 @@ namespace Android.Graphics
 
 	public enum TypefaceStyle
 	{
-		Normal = 0,
-		Bold = 1
+		Normal,
+		Bold
 	}
 }
 
@@ -166,7 +161,6 @@ namespace Android.Graphics.Drawables
 {
 	public class Drawable : Java.Lang.Object
 	{
-		internal string m_name;
 	}
 }
 
@@ -213,10 +207,9 @@ namespace Android.Content.Res
 
 		public Android.Graphics.Drawables.Drawable GetDrawable(int id)
 		{
-			string name = Device.ResName("Drawable", id);
-			if (name == null)
+			if (Device.ResName("Drawable", id) == null)
 				throw new InvalidOperationException("no drawable resource with id " + id);
-			return new Android.Graphics.Drawables.Drawable { m_name = name };
+			return new Android.Graphics.Drawables.Drawable();
 		}
 	}
 }
@@ -233,8 +226,6 @@ namespace Android.Content
 		public Java.IO.File GetExternalFilesDir(string type)
 		{
 			string dir = Path.Combine(Device.Root, "Android", "data", Device.Package, "files");
-			if (type != null)
-				dir = Path.Combine(dir, type);
 			Directory.CreateDirectory(dir);
 			return new Java.IO.File(dir);
 		}
@@ -327,7 +318,7 @@ namespace Android.Content
 
 	public enum DialogButtonType
 	{
-		Positive = -1
+		Positive
 	}
 
 	public class DialogClickEventArgs : EventArgs

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Android.Content;
 using Android.OS;
@@ -50,30 +49,11 @@ namespace Android.App
 			Root = Path.GetFullPath(Environment.GetEnvironmentVariable("CATC_DATA_DIR") ?? "catc-data");
 			Directory.CreateDirectory(Root);
 			Android.Runtime.ResourceIdManager.UpdateIdValues();
-			foreach (string res in AppAssembly.GetManifestResourceNames())
-			{
-				string name = res.Replace('\\', '/');
-				if (!name.StartsWith("Resources/values/", StringComparison.OrdinalIgnoreCase) || !name.EndsWith(".xml"))
-					continue;
-				XDocument doc;
-				using (Stream s = AppAssembly.GetManifestResourceStream(res))
-					doc = XDocument.Load(s);
-				foreach (XElement e in doc.Root.Elements("string"))
-					Strings[(string)e.Attribute("name")] = unescape(e.Value);
-				foreach (XElement e in doc.Root.Elements("string-array"))
-					Arrays[(string)e.Attribute("name")] = e.Elements("item").Select(i => unescape(i.Value)).ToArray();
-			}
-		}
-
-		/// <summary>strings.xml text as Android reads it: quoted kept as is, else spaces collapsed; then escapes.</summary>
-		private static string unescape(string s)
-		{
-			s = s.Trim();
-			if (s.Length >= 2 && s[0] == '"' && s[s.Length - 1] == '"')
-				s = s.Substring(1, s.Length - 2);
-			else
-				s = Regex.Replace(s, @"\s+", " ");
-			return Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value);
+			XElement strings = Xml("values", "strings");
+			foreach (XElement e in strings.Elements("string"))
+				Strings[(string)e.Attribute("name")] = e.Value;
+			foreach (XElement e in strings.Elements("string-array"))
+				Arrays[(string)e.Attribute("name")] = e.Elements("item").Select(i => i.Value).ToArray();
 		}
 
 		/// <summary>The name of the field of the app's Resource.i_kind whose value is i_id, or null.</summary>
@@ -130,15 +110,6 @@ namespace Android.App
 			return (string)e.Attribute(AndroidNs + i_name);
 		}
 
-		/// <summary>An attribute's text: "@string/x" is looked up in strings.xml.</summary>
-		internal static string Text(XElement e, string i_name)
-		{
-			string s = Attr(e, i_name);
-			if (s != null && s.StartsWith("@string/"))
-				Strings.TryGetValue(s.Substring(8), out s);
-			return s;
-		}
-
 		/// <summary>The part after '/' of "@+id/x", "@id/x", "@android:id/x", "@drawable/x".</summary>
 		internal static string RefName(string s)
 		{
@@ -152,29 +123,22 @@ namespace Android.App
 
 		private static View build(Context i_context, XElement e)
 		{
-			if (e.Name.LocalName == "include")
-				return build(i_context, Xml("layout", RefName((string)e.Attribute("layout"))));
 			Type type = typeof(View).Assembly.GetType("Android.Widget." + e.Name.LocalName);
 			if (type == null || !typeof(View).IsAssignableFrom(type))
 				type = typeof(ViewGroup);
 			View v = (View)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { i_context }, null);
-			v.m_tag = e.Name.LocalName;
 			v.m_idName = RefName(Attr(e, "id"));
 			if (v.m_idName != null && !Attr(e, "id").StartsWith("@android:"))
 				v.m_id = ResId("Id", v.m_idName);
-			v.m_enabled = Attr(e, "enabled") != "false";
-			v.m_gone = Attr(e, "visibility") == "gone" || Attr(e, "visibility") == "invisible";
 			TextView tv = v as TextView;
 			if (tv != null)
 			{
-				tv.m_text = Text(e, "text") ?? "";
+				tv.m_text = Attr(e, "text") ?? "";
 				if ((Attr(e, "textStyle") ?? "").Contains("bold"))
 					tv.m_style = Android.Graphics.TypefaceStyle.Bold;
 			}
 			if (v is CompoundButton)
 				((CompoundButton)v).m_checked = Attr(e, "checked") == "true";
-			if (v is ImageView)
-				((ImageView)v).m_image = RefName(Attr(e, "src"));
 			ViewGroup g = v as ViewGroup;
 			if (g != null)
 				foreach (XElement c in e.Elements())
@@ -215,9 +179,6 @@ namespace Android.App
 					Queue.Dequeue()();
 				foreach (Activity a in Visible())
 					a.m_decor.Layout();
-				foreach (Dialog d in Dialogs.ToList())
-					if (d is AlertDialog && ((AlertDialog)d).m_view != null)
-						((AlertDialog)d).m_view.Layout();
 				if (Queue.Count == 0)
 					return;
 			}
@@ -252,16 +213,15 @@ namespace Android.App
 				int index = Stack.IndexOf(a);
 				if (index < 0)
 					return;
-				bool top = index == Stack.Count - 1;
 				a.DoPause();
 				a.m_destroyed = true;
 				Stack.RemoveAt(index);
 				Dialogs.RemoveAll(d => d.m_context == a);
 				if (MenuOwner == a)
 					OpenMenu = null;
-				if (a.m_caller != null && a.m_requestCode >= 0 && !a.m_caller.m_finishing)
+				if (a.m_caller != null && !a.m_caller.m_finishing)
 					a.m_caller.DoResult(a.m_requestCode, a.m_resultCode, a.m_resultData);
-				if (top && Top != null)
+				if (Top != null)
 					Top.DoResume();
 			});
 		}

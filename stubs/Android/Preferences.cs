@@ -121,9 +121,7 @@ namespace Android.Preferences
 	{
 		internal string m_key;
 		internal string m_title;
-		internal string m_kind;
 		internal bool m_enabled = true;
-		internal PreferenceGroup m_parent;
 
 		internal Preference()
 		{
@@ -131,7 +129,6 @@ namespace Android.Preferences
 
 		public bool Enabled
 		{
-			get { return m_enabled; }
 			set { m_enabled = value; }
 		}
 
@@ -315,15 +312,7 @@ namespace Android.Preferences
 
 		public void AddPreferencesFromResource(int preferencesResId)
 		{
-			PreferenceScreen root = (PreferenceScreen)build(Device.Xml("Xml", preferencesResId), null);
-			if (m_screen == null)
-				m_screen = root;
-			else
-				foreach (Preference p in root.m_children)
-				{
-					p.m_parent = m_screen;
-					m_screen.m_children.Add(p);
-				}
+			m_screen = (PreferenceScreen)build(Device.Xml("Xml", preferencesResId));
 		}
 
 		public Preference FindPreference(string key)
@@ -331,7 +320,7 @@ namespace Android.Preferences
 			return m_screen == null ? null : m_screen.Find(key);
 		}
 
-		private static Preference build(XElement e, PreferenceGroup i_parent)
+		private static Preference build(XElement e)
 		{
 			Preference p;
 			switch (e.Name.LocalName)
@@ -343,11 +332,8 @@ namespace Android.Preferences
 				case "ListPreference": p = new ListPreference(); break;
 				default: p = new Preference(); break;
 			}
-			p.m_kind = e.Name.LocalName;
 			p.m_key = Device.Attr(e, "key");
-			p.m_title = Device.Text(e, "title");
-			p.m_enabled = Device.Attr(e, "enabled") != "false";
-			p.m_parent = i_parent;
+			p.m_title = Device.Attr(e, "title");
 			ListPreference list = p as ListPreference;
 			if (list != null)
 			{
@@ -355,11 +341,11 @@ namespace Android.Preferences
 				list.m_values = array(Device.Attr(e, "entryValues"));
 			}
 			if (p.m_key != null)
-				p.Init(Device.Text(e, "defaultValue"));
+				p.Init(Device.Attr(e, "defaultValue"));
 			PreferenceGroup g = p as PreferenceGroup;
 			if (g != null)
 				foreach (XElement c in e.Elements())
-					g.m_children.Add(build(c, g));
+					g.m_children.Add(build(c));
 			return p;
 		}
 

@@ -12,12 +12,9 @@ namespace Android.Views
 	public class View : Java.Lang.Object
 	{
 		internal readonly Context m_context;
-		internal ViewGroup m_parent;
 		internal int m_id = -1;
 		internal string m_idName;
-		internal string m_tag;
 		internal bool m_enabled = true;
-		internal bool m_gone;
 		internal bool m_contextMenu;
 		internal Color? m_background;
 		internal Action m_defaultClick;
@@ -31,7 +28,6 @@ namespace Android.Views
 
 		public bool Enabled
 		{
-			get { return m_enabled; }
 			set { m_enabled = value; }
 		}
 
@@ -92,7 +88,6 @@ namespace Android.Views
 
 		internal void Add(View v)
 		{
-			v.m_parent = this;
 			m_children.Add(v);
 		}
 
@@ -112,8 +107,7 @@ namespace Android.Views
 		internal override void Layout()
 		{
 			foreach (View c in m_children.ToArray())
-				if (!c.m_gone)
-					c.Layout();
+				c.Layout();
 		}
 
 		public class LayoutParams : Java.Lang.Object
@@ -137,11 +131,7 @@ namespace Android.Views
 
 		public View Inflate(int resource, ViewGroup root, bool attachToRoot)
 		{
-			View v = Device.Inflate(m_context, resource);
-			if (root == null || !attachToRoot)
-				return v;
-			root.Add(v);
-			return root;
+			return Device.Inflate(m_context, resource);
 		}
 	}
 
@@ -204,7 +194,7 @@ namespace Android.Views
 		{
 		}
 
-		/// <summary>Adds the items of Resources/menu/&lt;name&gt;; a group's attributes pass to its items.</summary>
+		/// <summary>Adds the items of Resources/menu/&lt;name&gt;; a group's id passes to its items.</summary>
 		public void Inflate(int menuRes, IMenu menu)
 		{
 			add((Menu)menu, Device.Xml("Menu", menuRes), null);
@@ -222,18 +212,10 @@ namespace Android.Views
 				MenuItem item = new MenuItem();
 				item.m_idName = Device.RefName(Device.Attr(e, "id"));
 				item.m_id = item.m_idName == null ? 0 : Device.ResId("Id", item.m_idName);
-				item.m_title = Device.Text(e, "title");
+				item.m_title = Device.Attr(e, "title");
 				if (i_group != null)
-				{
 					item.m_group = Device.ResId("Id", Device.RefName(Device.Attr(i_group, "id")) ?? "");
-					item.m_visible = Device.Attr(i_group, "visible") != "false";
-					item.m_enabled = Device.Attr(i_group, "enabled") != "false";
-				}
-				item.m_visible &= Device.Attr(e, "visible") != "false";
-				item.m_enabled &= Device.Attr(e, "enabled") != "false";
 				i_menu.m_items.Add(item);
-				foreach (XElement sub in e.Elements())
-					add(i_menu, sub, i_group);
 			}
 		}
 	}

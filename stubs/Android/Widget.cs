@@ -93,7 +93,7 @@ namespace Android.Widget
 					return;
 				m_checked = value;
 				if (CheckedChange != null)
-					CheckedChange(this, new CheckedChangeEventArgs(value));
+					CheckedChange(this, new CheckedChangeEventArgs());
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace Android.Widget
 
 		public class CheckedChangeEventArgs : EventArgs
 		{
-			internal CheckedChangeEventArgs(bool i_isChecked)
+			internal CheckedChangeEventArgs()
 			{
 			}
 		}
@@ -129,7 +129,7 @@ namespace Android.Widget
 		}
 	}
 
-	/// <summary>A tap only checks it; inside a RadioGroup it unchecks the group's other buttons.</summary>
+	/// <summary>A tap only checks it.</summary>
 	public class RadioButton : CompoundButton
 	{
 		internal RadioButton(Context i_context)
@@ -139,13 +139,7 @@ namespace Android.Widget
 
 		internal override void toggle()
 		{
-			if (Checked)
-				return;
 			Checked = true;
-			if (m_parent != null && m_parent.m_tag == "RadioGroup")
-				foreach (View v in m_parent.m_children)
-					if (v != this && v is RadioButton)
-						((RadioButton)v).Checked = false;
 		}
 	}
 
@@ -434,7 +428,7 @@ namespace Android.Widget
 
 	public enum ToastLength
 	{
-		Long = 1
+		Long
 	}
 
 	public class Toast : Java.Lang.Object

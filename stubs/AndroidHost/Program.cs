@@ -15,7 +15,7 @@
 //   ctx <itemId>              choose an item of the open context menu
 //   menu [<itemId>]           open the options menu, or choose one of its items
 //   tab <index or tag>        switch tab
-//   button positive|negative|neutral   press a button of the open dialog
+//   button positive|negative  press a button of the open dialog
 //   item <index>              tick or untick an item of the open dialog
 //   date <yyyy-mm-dd>         set the open date picker and press its Set button
 //   pref <key> [<value>]      tap a preference (a check box toggles) or set its value
@@ -111,26 +111,14 @@ namespace AndroidHost
 			return 0;
 		}
 
-		/// <summary>The activity with MainLauncher = true among the assemblies beside this program.</summary>
+		/// <summary>The activity with MainLauncher = true in the app's assembly CashAndTheCity.</summary>
 		private static Type findLauncher()
 		{
-			foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").OrderBy(f => f, StringComparer.Ordinal))
+			foreach (Type t in Assembly.Load("CashAndTheCity").GetTypes())
 			{
-				Type[] types;
-				try
-				{
-					types = Assembly.LoadFrom(dll).GetTypes();
-				}
-				catch (Exception)
-				{
-					continue;
-				}
-				foreach (Type t in types)
-				{
-					ActivityAttribute a = (ActivityAttribute)Attribute.GetCustomAttribute(t, typeof(ActivityAttribute));
-					if (a != null && a.MainLauncher)
-						return t;
-				}
+				ActivityAttribute a = (ActivityAttribute)Attribute.GetCustomAttribute(t, typeof(ActivityAttribute));
+				if (a != null && a.MainLauncher)
+					return t;
 			}
 			throw new InvalidOperationException("no activity with MainLauncher = true");
 		}
@@ -139,7 +127,7 @@ namespace AndroidHost
 		{
 			foreach (Activity a in Device.Visible().AsEnumerable().Reverse())
 			{
-				View v = a.m_decor.Find(x => x.m_idName == i_id && !x.m_gone);
+				View v = a.m_decor.Find(x => x.m_idName == i_id);
 				if (v != null)
 					return v;
 			}
@@ -230,7 +218,7 @@ namespace AndroidHost
 					tabs.CurrentTab = index >= 0 ? index : n;
 					return null;
 				case "button":
-					index = Array.IndexOf(new[] { "positive", "negative", "neutral" }, arg);
+					index = Array.IndexOf(new[] { "positive", "negative" }, arg);
 					if (dialog == null || index < 0 || dialog.m_buttons[index] == null)
 						return "no button " + arg;
 					dialog.m_buttons[index].PerformClick();
@@ -263,8 +251,7 @@ namespace AndroidHost
 						return null;
 					if (dialog != null)
 					{
-						if (dialog.m_cancelable)
-							dialog.Dismiss();
+						dialog.Dismiss();
 						return null;
 					}
 					Device.Top.OnBackPressed();
@@ -322,8 +309,8 @@ namespace AndroidHost
 					Console.WriteLine("  item " + i + (d.m_checkedItems[i] ? " [x] " : " [ ] ") + q(d.m_items[i]));
 				if (d.m_view != null)
 					dump(d.m_view, "  ");
-				string[] names = { "positive", "negative", "neutral" };
-				Console.WriteLine("  buttons" + string.Concat(Enumerable.Range(0, 3).Where(i => d.m_buttons[i] != null)
+				string[] names = { "positive", "negative" };
+				Console.WriteLine("  buttons" + string.Concat(Enumerable.Range(0, 2).Where(i => d.m_buttons[i] != null)
 					.Select(i => " " + names[i] + "=" + q(d.m_buttons[i].m_text))));
 			}
 			if (Device.OpenMenu != null)
@@ -340,8 +327,6 @@ namespace AndroidHost
 
 		private static void dump(View v, string i_indent)
 		{
-			if (v.m_gone)
-				return;
 			string s = describe(v);
 			if (s != null)
 				Console.WriteLine(i_indent + s);
@@ -368,8 +353,6 @@ namespace AndroidHost
 		private static IEnumerable<View> leaves(View v)
 		{
 			ViewGroup g = v as ViewGroup;
-			if (v.m_gone)
-				return new View[0];
 			return g == null ? new[] { v } : g.m_children.SelectMany(leaves);
 		}
 

@@ -6,9 +6,9 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-	public enum XlBorderWeight { xlThin = 1 }
-	public enum XlColorIndex { xlColorIndexAutomatic = 1 }
-	public enum XlSaveAsAccessMode { xlNoChange = 1 }
+	public enum XlBorderWeight { xlThin }
+	public enum XlColorIndex { xlColorIndexAutomatic }
+	public enum XlSaveAsAccessMode { xlNoChange }
 
 	public class Application
 	{
