@@ -89,6 +89,7 @@ namespace Android.App
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
 		protected virtual void OnResume() { }
 		protected virtual void OnPause() { }
+		protected virtual void OnDestroy() { }
 		/// <summary>Saves the views that have an id: edit box texts, checks and spinner selections.</summary>
 		protected virtual void OnSaveInstanceState(Bundle outState)
 		{
@@ -160,6 +161,12 @@ namespace Android.App
 			OnPause();
 		}
 
+		internal void DoDestroy()
+		{
+			m_destroyed = true;
+			OnDestroy();
+		}
+
 		internal Bundle DoSave()
 		{
 			Bundle b = new Bundle();
@@ -227,6 +234,12 @@ namespace Android.App
 				m_dialogs[id] = d;
 			}
 			d.Show();
+		}
+
+		/// <summary>A dialog made by OnCreateDialog is made again at the next ShowDialog.</summary>
+		public void RemoveDialog(int id)
+		{
+			m_dialogs.Remove(id);
 		}
 
 		public void RegisterForContextMenu(View view)

@@ -214,7 +214,7 @@ namespace Android.App
 				if (index < 0)
 					return;
 				a.DoPause();
-				a.m_destroyed = true;
+				a.DoDestroy();
 				Stack.RemoveAt(index);
 				Dialogs.RemoveAll(d => d.m_context == a);
 				if (MenuOwner == a)
@@ -232,7 +232,7 @@ namespace Android.App
 			Activity old = Top;
 			old.DoPause();
 			Bundle state = old.DoSave();
-			old.m_destroyed = true;
+			old.DoDestroy();
 			Dialogs.RemoveAll(d => d.m_context == old);
 			OpenMenu = null;
 			Activity a = (Activity)Activator.CreateInstance(old.GetType());

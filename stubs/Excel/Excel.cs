@@ -14,7 +14,7 @@ namespace Microsoft.Office.Interop.Excel
 	{
 		private Workbooks m_Workbooks = new Workbooks();
 
-		public string Version { get { return "14.0"; } }
+		public string Version { get { return "16.0"; } }
 		public bool Visible { set { } }
 		public Workbooks Workbooks { get { return m_Workbooks; } }
 
@@ -38,13 +38,12 @@ namespace Microsoft.Office.Interop.Excel
 		internal List<Workbook> m_Open = new List<Workbook>();
 
 		/// <summary>
-		/// A new workbook has three sheets, as Excel's default.
+		/// A new workbook has one sheet, as Excel's default.
 		/// </summary>
 		public Workbook Add( object Template )
 		{
 			XLWorkbook book = new XLWorkbook();
-			for ( int i = 1; i <= 3; i++ )
-				book.AddWorksheet( "Sheet" + i );
+			book.AddWorksheet( "Sheet1" );
 			return open( book );
 		}
 
@@ -89,11 +88,21 @@ namespace Microsoft.Office.Interop.Excel
 		/// 1-based position.
 		/// </summary>
 		public object this[ object Index ] { get { return new _Worksheet( m_Book.Worksheet( Convert.ToInt32( Index ) ) ); } }
+
+		public int Count { get { return m_Book.Worksheets.Count; } }
+
+		/// <summary>
+		/// Adds one sheet right after the sheet After.
+		/// </summary>
+		public object Add( object Before, object After, object Count, object Type )
+		{
+			return new _Worksheet( m_Book.AddWorksheet( ( (_Worksheet)After ).m_Sheet.Position + 1 ) );
+		}
 	}
 
 	public class _Worksheet
 	{
-		private IXLWorksheet m_Sheet;
+		internal IXLWorksheet m_Sheet;
 
 		internal _Worksheet( IXLWorksheet i_Sheet ) { m_Sheet = i_Sheet; }
 

@@ -171,6 +171,18 @@ namespace Android.Tests
 			Assert.Contains("edit fileNameText \"Renamed.cyridor\"", s[4]);
 			Assert.Contains("== MainActivity \"Cash And The City beta - Renamed.cyridor\"", s[5]);
 			Assert.Contains("text txt_curBal \"250\"", s[5]);
+
+			// The plans folder is a file: the browser can't list it, even after a rotation, and a
+			// save there fails, is not reported as done, and keeps the app open.
+			Directory.Delete(m_planDir, true);
+			File.WriteAllText(m_planDir, "");
+			s = play("tap addEventButton\ntap income\ntype amountEdit 9\ntap okDetailButton\n"
+				+ "menu save_as_file\nrotate\ntap fileNameSaveButton\nback\nbutton positive\n");
+			Assert.Contains("toast \"Problem retrieving contents of " + m_planDir, s[6]);
+			Assert.Contains("toast \"Error while saving file", s[7]);
+			Assert.DoesNotContain("Saved as", s[7]);
+			Assert.Contains("toast \"Error while saving file", s[9]);
+			Assert.StartsWith("button positive\n== MainActivity", s[9]);
 		}
 
 		[Fact]
@@ -273,6 +285,11 @@ namespace Android.Tests
 			// The past events stay; the future ones go.
 			Assert.DoesNotContain("amountView=\"900\"", s[31]);
 			Assert.Contains("amountView=\"800\" fg=Red", s[31]);
+
+			// Sunday ticked for a weekly period, then a monthly one: no month day is taken from it.
+			s = play("tap addRecurrentButton\npick PeriodSpinner 2\ntap numbersEditText\nitem 0\nbutton positive\npick PeriodSpinner 6\n");
+			Assert.Contains("edit numbersEditText \"Sun\"", s[5]);
+			Assert.Contains("edit numbersEditText \"\"", s[6]);
 		}
 
 		[Fact]
@@ -299,6 +316,12 @@ namespace Android.Tests
 			Assert.Contains("button fromDateButton \"" + s_today.AddDays(5).ToString("D", new CultureInfo("en-US")) + "\"", s[n + 21]);
 			Assert.Contains("list eventListView count=1", s[n + 22]);
 			Assert.Contains("descrView=\"Lunch\"", s[n + 22]);
+
+			// Two income types named Salary, both ticked; a minimum past Int32 shows nothing.
+			s = play("tab prefs\npref income_types\ntap prefsETValuesActAddButton\ntype dialog Salary\nbutton positive\nback\ntab events\n"
+				+ "menu filter_events\ntap incomesTypeButton\nitem 0\nitem 3\nbutton positive\ntype minAmountTextEdit 99999999999\ntap okDetailButton\n");
+			Assert.Contains("item 3 [x] \"Salary\"", s[11]);
+			Assert.Contains("list eventListView count=0", s[14]);
 		}
 
 		[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CashFlowPlanner;
 using CashFlowPlanner.Forms;
@@ -94,6 +95,10 @@ namespace Desktop.Tests
 				string a = Path.Combine(app.Dir, "a.cyridor"), b = Path.Combine(app.Dir, "b.cyridor");
 				app.Answer(App.Dlg<EventForm>(f => fill(f, "10", true, 1, "one")));
 				app.Click("AddButton");
+				// Yes, then the save dialog cancelled: the plan stays.
+				app.Answer(App.Msg("Yes"), f => f.Controls.OfType<Button>().First(x => x.Text == "Cancel").PerformClick());
+				app.Click("NewMenuItem");
+				Assert.Equal(2, app.Account.Events.Count);
 				app.Answer(App.Msg("No"));
 				app.Click("NewMenuItem");
 				Assert.Single(app.Account.Events);
@@ -158,6 +163,10 @@ namespace Desktop.Tests
 				dblClick(app, pay);
 				Assert.Equal(550, pay.Amount);
 				Assert.Equal("550", app.Balance);
+				app.Answer(App.Dlg<EventForm>(f => { }, false));
+				// A row header double-click, as .NET's grid tells it (Mono's grid tells no such click).
+				typeof(TabEventsForm).GetMethod("EventsGrid_CellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(app.Events, new object[] { app.Grid, new DataGridViewCellEventArgs(-1, app.Row(pay)) });
 
 				app.Row(food);
 				app.Answer(App.Dlg<EventForm>(f => f.Controls.Find("DescriptionBox", true)[0].Text = "copy"));
@@ -233,6 +242,8 @@ namespace Desktop.Tests
 				Assert.Equal("pay/500,food/120", rows());
 				App.Get<TextBox>(ff, "MinAmountBox").Text = "200";
 				Assert.Equal("pay/500", rows());
+				App.Get<TextBox>(ff, "MinAmountBox").Text = "99999999999";
+				Assert.Equal("", rows());
 				App.Get<TextBox>(ff, "MinAmountBox").Text = "0";
 				App.Get<TreeView>(ff, "IncomesTree").Nodes[0].Nodes[0].Checked = false;
 				Assert.Equal("food/120", rows());
@@ -397,6 +408,7 @@ namespace Desktop.Tests
 			{
 				Assert.True(app.Tab<ToolStripMenuItem>("ImportFromExcelMenuItem").Available);
 				CashFlowPlan plan = new CashFlowPlan();
+				((CFBalanceAdjuster)plan.MainAccount.Events[0]).BalanceDouble = -300;
 				App.NewEvent(plan, CFDirection.Income, 0, 500, 0, "pay");
 				CFRecurrent rent = new CFRecurrent { FirstDate = DateTime.Today.AddDays(1), UntilDate = DateTime.Today.AddDays(70), Period = CFPeriod.Month,
 					Direction = CFDirection.Expense, EventType = plan.TypeList.EventTypes(CFDirection.Expense)[1], AmountDouble = 70, Description = "rent" };
@@ -425,6 +437,7 @@ namespace Desktop.Tests
 				Assert.Equal(70, back.AmountDouble);
 				Assert.Equal(CFPeriod.Month, back.Period);
 				Assert.Equal(new[] { "", "pay", "rent", "rent", "rent" }, app.Account.Events.Select(e => e.Description));
+				Assert.Equal(-300, app.Account.Events[0].BalanceDouble);
 				Assert.All(app.Account.Events.Where(e => e.Description == "rent"), e => Assert.Same(back, e.Recurrent));
 
 				app.Answer(App.Msg("No"), App.File(plan.FileName), App.Msg("OK"), App.Dlg<EventForm>(f => fill(f, "9", true, 1, "after")));

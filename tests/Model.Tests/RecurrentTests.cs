@@ -18,9 +18,9 @@ namespace Model.Tests
 			Assert.Equal(5, Acc.Events.Count(e => e.Recurrent == rec));
 
 			int n; string dates; double sum;
-			rec.PreviewPassedEvents(out n, out dates, out sum, 2); // today's counts as passed too
-			Assert.Equal(3, n);
-			Assert.Equal(DateUtil.Date2Str(Today.AddDays(-14)) + ", " + DateUtil.Date2Str(Today.AddDays(-7)) + ", ...", dates);
+			rec.PreviewPassedEvents(out n, out dates, out sum, 2); // today's counts as future only
+			Assert.Equal(2, n);
+			Assert.Equal(DateUtil.Date2Str(Today.AddDays(-14)) + ", " + DateUtil.Date2Str(Today.AddDays(-7)), dates);
 			rec.PreviewPropagateRemove(out n, out dates, out sum, true, 9);
 			Assert.Equal(150, sum);
 			string details = CFRecurrentBase.GetCorrectDetails(rec, rec, true, false);

@@ -37,6 +37,10 @@ namespace Model.Tests
 			Assert.Equal(1900, stats.Margin);
 			Assert.Equal(new[] { 2700, 0, 300.0 }, stats.MonthsStats.TheList.Select(m => m.EndBalance));
 			Assert.Equal(new[] { 2000, 0, 500.0 }, stats.MonthsStats.TheList.Select(m => m.IncomeSum));
+
+			// No settings: empty stats.
+			stats.Recalc(Acc, null);
+			Assert.True(stats.MonthsStats.IsEmpty && stats.IncomeStats.IsEmpty);
 		}
 
 		static string Lines(CFEventListStats list)

@@ -90,9 +90,9 @@ namespace CashFlowPlanner.Model {
 	    o_amount = 0.0;
 
 	    foreach (CFEvent anEvent in m_Events) {
-		// Uses <= here, while the future filters use >=, so occurrences dated today are counted
-		// both as passed and as future.
-		if (anEvent.Date <= DateUtil.Today)
+		// Uses < here, while the future filters use >=, so occurrences dated today count as
+		// future only.
+		if (anEvent.Date < DateUtil.Today)
 		    stepPreviewPropagate(ref o_count, ref o_strDates, ref o_amount, i_maxDates,
 					 anEvent.Date, anEvent.AmountDouble);
 	    }

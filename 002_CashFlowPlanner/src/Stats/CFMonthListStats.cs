@@ -37,6 +37,9 @@ namespace CashFlowPlanner.Stats
          m_MonthStatsDic.Clear();
          m_MonthStatList.Clear();
          m_settings = i_settings;
+         // Null settings leave the list empty.
+         if (m_settings == null)
+            return;
          // Pre-creates one empty entry per month from From up to before To, so months without
          // events still appear; none when To is not after From.
          for (DateTime dt = m_settings.From; dt < m_settings.To; dt = dt.AddMonths(1))

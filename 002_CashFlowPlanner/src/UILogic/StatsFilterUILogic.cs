@@ -135,6 +135,7 @@ namespace CashFlowPlanner.UILogic
 				StatToDTPicker.Value = DateUtil.Today;
 				Jan1stCBox.Checked = false;
 				Dec31stCBox.Checked = false;
+				FromTodayCBox.Checked = false;
 				OnlyFutureCBox.Checked = false;
 				bUpdatingDates = false;
 			}
@@ -151,6 +152,7 @@ namespace CashFlowPlanner.UILogic
 				StatToDTPicker.Value = DateUtil.Max(m_Account.LatestEvent.Date, DateUtil.Today);
 				Jan1stCBox.Checked = false;
 				Dec31stCBox.Checked = false;
+				ToTodayCBox.Checked = false;
 				OnlyPastCBox.Checked = false;
 				bUpdatingDates = false;
 			}

@@ -67,6 +67,8 @@ namespace CashAndTheCity.Activities
 					fileNameTextEdit.Text = Path.GetFileName (filePath);					
 				}
 			}	
+			// Replaced by each folder listed; kept when even the first listing fails.
+			_directory = new DirectoryInfo (DefaultInitialDirectory);
 		}
 
 		protected void okClick(object sender, EventArgs e) {
@@ -79,7 +81,6 @@ namespace CashAndTheCity.Activities
 		}
 		
 		protected override void OnSaveInstanceState(Bundle outState) { 
-			// _directory is set only after a folder has been listed in RefreshFilesList.
 			outState.PutString("Dir", _directory.FullName); //here we save curr directory
 			base.OnSaveInstanceState(outState); } 
 		

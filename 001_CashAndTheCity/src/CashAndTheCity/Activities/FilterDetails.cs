@@ -232,12 +232,12 @@ namespace CashAndTheCity.Activities
 
       m_EventTypesChooser.UpdateFilterEventTypes(filter);
 
-      // An empty field means no minimum; any other text must parse as an Int32 or Convert.ToInt32
-      // throws.
+      // An empty field means no minimum; text that is no Int32, as a number past it, is the largest.
+      int minAmount;
       if (m_minAmountTextEdit.Text == "")
         filter.MinAmount = 0;
       else
-        filter.MinAmount = Convert.ToInt32(m_minAmountTextEdit.Text);
+        filter.MinAmount = int.TryParse(m_minAmountTextEdit.Text, out minAmount) ? minAmount : int.MaxValue;
     }
 
     /// <summary>

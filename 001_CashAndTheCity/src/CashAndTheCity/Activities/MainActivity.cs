@@ -107,6 +107,17 @@ namespace CashAndTheCity.Activities
 
         }
 
+        protected override void OnDestroy()
+        {
+            // The plan outlives this activity: the handlers bound to it go with the activity.
+            if (m_APlanShown)
+            {
+                CashFlowPlan.GetInstance().MainAccount.OnCurBalanceChange -= updateCurBalance;
+                CashFlowPlan.GetInstance().OnPlanNameChange -= updatePlanName;
+            }
+            base.OnDestroy();
+        }
+
         protected override void OnSaveInstanceState(Bundle outState)
         {
             // Stored under the same key that openDefaultPlan reads back after the activity is
@@ -127,7 +138,9 @@ namespace CashAndTheCity.Activities
                     if (CashFlowPlan.IsAnyInstance() && (restoredFilePath == CashFlowPlan.GetInstance().FileName))
                         return false;   // already openned
                     
-                    openCATCfile(restoredFilePath, false);
+                    // Another file, opened here, is a newly opened plan: its password is asked.
+                    if (openCATCfile(restoredFilePath, false) != null)
+                        return true;
                 }
             }
             if (CashFlowPlan.IsAnyInstance() && (this.Intent.Data == null))
@@ -360,8 +373,8 @@ namespace CashAndTheCity.Activities
             else if ( TabHost.CurrentTab == 3 )
             {
                 TabPrefs tv = (TabPrefs)LocalActivityManager.CurrentActivity;
-                tv.OnDecimalPlacesChange -= () => updateCurBalance();
-                tv.OnDecimalPlacesChange += () => updateCurBalance();
+                tv.OnDecimalPlacesChange -= updateCurBalance;
+                tv.OnDecimalPlacesChange += updateCurBalance;
             }
         }
 
@@ -620,10 +633,14 @@ namespace CashAndTheCity.Activities
                     if (resultCode == Result.Ok)
                     {
                         // FileName is changed before saving so the plan is written to the chosen
-                        // path, and updateAppSettings then remembers that path.
+                        // path, and updateAppSettings then remembers that path; a failed save
+                        // keeps the old one.
+                        string oldFileName = CashFlowPlan.GetInstance().FileName;
                         CashFlowPlan.GetInstance().FileName = data.GetStringExtra("FilePath");
-                        saveCATCfile();
-                        Toast.MakeText(this, "Saved as '" + CashFlowPlan.GetInstance().FileName + "'", ToastLength.Long).Show();
+                        if (saveCATCfile())
+                            Toast.MakeText(this, "Saved as '" + CashFlowPlan.GetInstance().FileName + "'", ToastLength.Long).Show();
+                        else
+                            CashFlowPlan.GetInstance().FileName = oldFileName;
                     }
                     break;
                 case 2:
@@ -713,8 +730,8 @@ namespace CashAndTheCity.Activities
             return newPlan;
         }
             
-        // Saves the working copy of the plan
-        private static void savePlanInstance(Context context)
+        // Saves the working copy of the plan; false when saving failed
+        private static bool savePlanInstance(Context context)
         {
             ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences(context);
             // Get the backup preferences
@@ -727,7 +744,9 @@ namespace CashAndTheCity.Activities
             catch (Exception ex)
             {
                 Toast.MakeText(context, "Error while saving file '" + CashFlowPlan.GetInstance().FileName + "':\n" + ex.Message, ToastLength.Long).Show();
+                return false;
             }
+            return true;
         }
         
         // Returns the autocache file path for the supplied original file path
@@ -774,13 +793,16 @@ namespace CashAndTheCity.Activities
         // Saves the original file with or without backup
         // Updates the preferences
         // Updates the menu
-        private void saveCATCfile()
+        // Returns false, and changes nothing, when saving failed
+        private bool saveCATCfile()
         {
             // Saving the original, then recording it as the last opened file, then refreshing the
             // menu keeps the files group disabled once Modified is cleared.
-            savePlanInstance(this);
+            if (!savePlanInstance(this))
+                return false;
             updateAppSettings();
             updateMainMenu();
+            return true;
         }
 
         private void updateAppSettings()
@@ -831,9 +853,9 @@ namespace CashAndTheCity.Activities
         void onBackYes(object sender, DialogClickEventArgs e)
         {
             // The save runs before Finish so the file and the last-opened preference are written
-            // while the activity is still alive.
-            saveCATCfile();
-            this.Finish();   // close the app
+            // while the activity is still alive; a failed save keeps the app open.
+            if (saveCATCfile())
+                this.Finish();   // close the app
         }
         void onBackNo(object sender, DialogClickEventArgs e)
         {

@@ -47,8 +47,8 @@ namespace CashAndTheCity.Activities
     protected override void OnResume()
     {
       base.OnResume();
-      // The adapter is rebuilt on every resume so names added or edited in the dialog show up when
-      // the screen returns.
+      // The adapter is rebuilt on every resume so the list follows the plan's types when the screen
+      // returns.
       _adapter  = new EventTypeListAdapter(this, _eventTypeList.EventTypes(_dir));
       _eventTypesListView.Adapter = _adapter;
     }
@@ -118,6 +118,7 @@ namespace CashAndTheCity.Activities
 					typeToEdit.Name				= eventTypeNameEdit.Text;
 
         MainActivity.SaveInstanceCache(this);
+      _adapter.NotifyDataSetChanged();
 				theDialog.Dismiss();
 			};
 		}

@@ -90,6 +90,8 @@ namespace CashAndTheCity.Activities
 			};
 
 			m_untilDateButton.Click += delegate {
+				// The occurrence count may have moved the date since the picker was made.
+				RemoveDialog (1);
 				ShowDialog (1);
 			};
 

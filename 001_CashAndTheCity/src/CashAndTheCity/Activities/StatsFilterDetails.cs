@@ -103,11 +103,13 @@ namespace CashAndTheCity.Activities
 
       m_fromDateButton.Click += delegate
 			{
+				RemoveDialog(0);
 				ShowDialog(0);
 			};
 
       m_toDateButton.Click += delegate
 			{
+				RemoveDialog(1);
 				ShowDialog(1);
 			};
 

@@ -128,6 +128,8 @@ namespace CashAndTheCity.Activities
 				return;
 
             m_centeredEventIndex = index;
+            // The scroll replaces the position saved for the next resume.
+            m_savedFirstVisibleIndex = -1;
 			// Centres the row in the visible window. With rows 10..20 visible, middle is 5, so
 			// index 30 selects row 25. Before layout there are no visible rows, so 2 is assumed.
 			int middle = m_eventListView.LastVisiblePosition > 0 ? (m_eventListView.LastVisiblePosition - m_eventListView.FirstVisiblePosition) / 2 : 2;

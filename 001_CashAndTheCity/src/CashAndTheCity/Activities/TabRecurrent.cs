@@ -73,7 +73,8 @@ namespace CashAndTheCity.Activities
 
         protected override void OnSaveInstanceState(Bundle outState)
         {
-            // Only the bundle receives the position. The field keeps the value read in OnCreate.
+            // Only the bundle receives the position. The field keeps the value read in OnCreate
+            // until a scroll.
             outState.PutInt("FirstVisiblePosition", _eventListView.FirstVisiblePosition);
             base.OnSaveInstanceState(outState);
         }
@@ -86,6 +87,8 @@ namespace CashAndTheCity.Activities
 				return;
 
             m_centeredEventIndex = index;
+            // The scroll replaces the position restored after a recreation.
+            m_savedFirstVisibleIndex = -1;
 			// A row that is already visible is left where it is.
 			if (_eventListView.LastVisiblePosition >= 0 && _eventListView.FirstVisiblePosition>= 0 &&
 				index >= _eventListView.FirstVisiblePosition && index <= _eventListView.LastVisiblePosition)

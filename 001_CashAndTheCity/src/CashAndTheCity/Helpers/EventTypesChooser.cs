@@ -96,8 +96,8 @@ namespace CashAndTheCity.Helpers
                     if (markedItems[i])
                     {
                         var et = eventTypes[i];
-                        // Add throws if two listed event types share a name and both are ticked.
-                        selectedItems.Add(et.Name, et);
+                        // Two listed event types that share a name are one entry.
+                        selectedItems[et.Name] = et;
                     }
                 }
             });

@@ -59,6 +59,12 @@ namespace CashFlowPlanner.Forms
 				// The same instance is ignored, so the trees are rebuilt only when a different
 				// filter is assigned.
 				if (m_Filter == value) return;
+				// The trees no longer follow the old filter's type list.
+				if (m_Filter != null)
+				{
+					m_Filter.EventTypeList.OnAddEventType -= new CFEventTypeList.EventTypeListHandler(EventTypeList_OnAddEventType);
+					m_Filter.EventTypeList.OnDeleteEventType -= new CFEventTypeList.EventTypeListHandler(EventTypeList_OnDeleteEventType);
+				}
 				m_Filter = value;
 				filter2form(); 
 			}
@@ -165,6 +171,8 @@ namespace CashFlowPlanner.Forms
 		{
 			TreeNode node = root.Nodes.Add(etype.Name, etype.Name);
 			node.Tag = etype;
+			// Removed first, so a type whose node is made again keeps one handler.
+			etype.EventTypeChanged -= new CFEventType.EventTypeChangedHandler(etype_EventTypeChanged);
 			etype.EventTypeChanged += new CFEventType.EventTypeChangedHandler(etype_EventTypeChanged);
 			return node;
 		}
@@ -267,9 +275,10 @@ namespace CashFlowPlanner.Forms
 			int start = MinAmountBox.SelectionStart;
 			MinAmountBox.Text = EventFormBase.RemoveNonDigits(MinAmountBox.Text);
 			if (MinAmountBox.SelectionStart == 0 && start > 0) MinAmountBox.SelectionStart = start-1;
-			// Empty text counts as 0. A digit string past 2147483647 makes Convert.ToInt32 throw.
+			// Empty text counts as 0, a digit string past 2147483647 as the largest minimum.
+			int minAmount;
 			if (MinAmountBox.Text == "") m_Filter.MinAmount = 0; 
-			else m_Filter.MinAmount = Convert.ToInt32(MinAmountBox.Text);
+			else m_Filter.MinAmount = int.TryParse(MinAmountBox.Text, out minAmount) ? minAmount : int.MaxValue;
 		}
 
 		private void FromOldestDateCB_CheckedChanged(object sender, EventArgs e)

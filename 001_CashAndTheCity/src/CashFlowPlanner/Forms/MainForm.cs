@@ -603,8 +603,8 @@ namespace CashFlowPlanner.Forms
 
 		private bool keepItOpen()
 		{
-			// Returns true only when the user picks Cancel; No drops the changes and Yes saves
-			// them first.
+			// Returns true when the user picks Cancel, or Yes and then cancels the save; No drops
+			// the changes and Yes saves them first.
 			if (m_Plan != null && m_Plan.Modified)
 			{
 				DialogResult res = MessageBox.Show(
@@ -616,7 +616,10 @@ namespace CashFlowPlanner.Forms
 					return true;	// stop what you were trying to do...
 
 				if (res == DialogResult.Yes)
+				{
 					savePlan();
+					return m_Plan.Modified;	// the save was cancelled
+				}
 			}
 
 			return false;

@@ -456,7 +456,7 @@ namespace CashFlowPlanner.Forms
                 CFRecurrent recurrent = (CFRecurrent)(EventsBindingSource.Current as CFEvent).Recurrent;
                 // A double-click on the Recurrent cell of a linked event opens the recurrent
                 // dialog. Any other cell, or an unlinked event, opens the event dialog.
-                if (EventsGrid.Columns[e.ColumnIndex].Name == "Recurrent"
+                if (e.ColumnIndex >= 0 && EventsGrid.Columns[e.ColumnIndex].Name == "Recurrent"
                     && recurrent != null)
                     m_TabRecurrentForm.CallEditRecurrentDialog(recurrent);
                 else

@@ -246,7 +246,7 @@ namespace CashFlowPlanner.Utils
 				{
 					const int iBalColIndex = 7;
 					iIntIndex = iBalColIndex;
-					ev.BalanceDouble = System.Math.Abs( getCellAsDouble( workSheet, iRow, iIntIndex ) );
+					ev.BalanceDouble = getCellAsDouble( workSheet, iRow, iIntIndex );
 				}
 
 				mainAccount.AddEvent( ev, false );

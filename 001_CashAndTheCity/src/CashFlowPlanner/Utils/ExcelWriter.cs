@@ -33,12 +33,14 @@ namespace CashFlowPlanner.Utils
 		#region Private methods
 
 		/// <summary>
-		/// Excel sheet indexes start at 1, so the first call takes sheet 1. This only works while
-		/// the workbook already has that many sheets.
+		/// Excel sheet indexes start at 1, so the first call takes sheet 1. A sheet is added after
+		/// the last one when the new workbook has fewer.
 		/// </summary>
 		private void nextSheet( ref Excel._Worksheet workSheet, string i_sSheetName )
 		{
 			m_sheetIndex++;
+			if ( workBook.Worksheets.Count < m_sheetIndex )
+				workBook.Worksheets.Add( Missing.Value, workBook.Worksheets[ workBook.Worksheets.Count ], Missing.Value, Missing.Value );
 			workSheet = (Excel._Worksheet) workBook.Worksheets[ m_sheetIndex ];
 			workSheet.Name = i_sSheetName;
 		}
