@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Desktop.Tests
 {
-	/// <summary>Job 1: the program started as its users start it.</summary>
+	/// <summary>The program started as its users start it.</summary>
 	[Collection("UI")]
 	public class StartTests
 	{

@@ -9,7 +9,7 @@ namespace Model.Tests
 	public class AccountTests : PlanTest
 	{
 		[Fact]
-		public void Job1_EventsKeepDateOrderAndRunningBalances()
+		public void EventsKeepDateOrderAndRunningBalances()
 		{
 			int raised = 0;
 			Acc.OnCurBalanceChange += () => raised++;
@@ -27,7 +27,7 @@ namespace Model.Tests
 		}
 
 		[Fact]
-		public void Job2_RemoveAndMoveUpdateOrderAndBalances()
+		public void RemoveAndMoveUpdateOrderAndBalances()
 		{
 			CFEvent a = Add(CFDirection.Income, "Salary", 100, Today.AddDays(1));
 			CFEvent b = Add(CFDirection.Expense, "Food", 40, Today.AddDays(1));

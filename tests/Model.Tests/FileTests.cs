@@ -12,7 +12,7 @@ namespace Model.Tests
 		string File1 { get { return Path.Combine(Dir, "Plan" + SaverReader.AppDocExtension); } }
 
 		[Fact]
-		public void Job7_SaveAndReadRoundTripAWholePlan()
+		public void SaveAndReadRoundTripAWholePlan()
 		{
 			Add(CFDirection.Income, "Salary", 1000.5, Today.AddDays(-1));
 			CFRecurrent rec = Rec(CFPeriod.Month, Today, Today.AddMonths(2), 300);
@@ -47,7 +47,7 @@ namespace Model.Tests
 		}
 
 		[Fact]
-		public void Job7_BackupCopyAndRename()
+		public void BackupCopyAndRename()
 		{
 			SaverReader.Save(Plan, File1);
 			byte[] first = File.ReadAllBytes(File1);
@@ -80,7 +80,7 @@ namespace Model.Tests
 		}
 
 		[Fact]
-		public void Job8_PasswordIsKeptAcrossFilesAsAHash()
+		public void PasswordIsKeptAcrossFilesAsAHash()
 		{
 			Plan.Password.Set("Pa55word");
 			Assert.True(Plan.Modified);

@@ -9,7 +9,7 @@ namespace Model.Tests
 	public class FilterTests : PlanTest
 	{
 		[Fact]
-		public void Job4_FilterChangesUpdateFilteredEventsAtOnce()
+		public void FilterChangesUpdateFilteredEventsAtOnce()
 		{
 			CFEvent pay = Add(CFDirection.Income, "Salary", 100, Today.AddDays(-1));
 			CFEvent food = Add(CFDirection.Expense, "Food", 20, Today.AddDays(1));
@@ -59,7 +59,7 @@ namespace Model.Tests
 		}
 
 		[Fact]
-		public void Job5_EventTypesAddRenameAndGetOrCreate()
+		public void EventTypesAddRenameAndGetOrCreate()
 		{
 			CFEventTypeList types = Plan.TypeList;
 			string added = null, oldName = null;

@@ -9,7 +9,7 @@ namespace Model.Tests
 	public class RecurrentTests : PlanTest
 	{
 		[Fact]
-		public void Job3_AddPreviewUpdateAndRemoveOnlyFuture()
+		public void AddPreviewUpdateAndRemoveOnlyFuture()
 		{
 			CFRecurrent rec = Rec(CFPeriod.Week, Today.AddDays(-14), Today.AddDays(14), 50);
 			Assert.StartsWith(CultResources.STR_Rec_EventsToCreate + " 5 (",

@@ -11,7 +11,7 @@ namespace Model.Tests
 	public class StatsTests : PlanTest
 	{
 		[Fact]
-		public void Job6_RecalcGivesTypeListsMonthsAndBalancesThroughTheFilter()
+		public void RecalcGivesTypeListsMonthsAndBalancesThroughTheFilter()
 		{
 			Add(CFDirection.Income, "Salary", 1000, new DateTime(2024, 1, 10));
 			Add(CFDirection.Income, "Salary", 2000, new DateTime(2024, 2, 1));
@@ -57,7 +57,7 @@ namespace Model.Tests
 		}
 
 		[Fact]
-		public void Job9_StatsFilterUILogicDrivesItsWrappers()
+		public void StatsFilterUILogicDrivesItsWrappers()
 		{
 			Add(CFDirection.Income, "Salary", 10, new DateTime(2023, 11, 5));
 			Add(CFDirection.Expense, "Food", 10, new DateTime(2024, 6, 1));

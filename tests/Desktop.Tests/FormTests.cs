@@ -12,12 +12,12 @@ using Xunit;
 namespace Desktop.Tests
 {
 	/// <summary>
-	/// Jobs 2-12 of the desktop program, each through its toolbar, menus, grid and dialogs. The
+	/// The desktop program at work, each task through its toolbar, menus, grid and dialogs. The
 	/// plans opened are written with the model: an income "pay" of 500 today and an expense
 	/// "food" of 120 in two days (current balance 500).
 	/// </summary>
 	[Collection("UI")]
-	public class JobTests
+	public class FormTests
 	{
 		private const string Title = "Cash Flow Planner - ";
 

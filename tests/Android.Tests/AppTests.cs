@@ -8,17 +8,17 @@ using Xunit;
 namespace Android.Tests
 {
 	/// <summary>
-	/// The phone app's jobs, each driven through the stand-in host as a user would, in a fresh data
+	/// The phone app at work, each task driven through the stand-in host as a user would, in a fresh data
 	/// folder. play() returns the screens: [0] the first one, [i] the one after the i-th command.
 	/// </summary>
-	public class JobTests : IDisposable
+	public class AppTests : IDisposable
 	{
 		private readonly string m_dir = Path.Combine(Path.GetTempPath(), "catc-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_planDir;
 		private readonly string m_plan;
 		private static readonly DateTime s_today = DateTime.Today;
 
-		public JobTests()
+		public AppTests()
 		{
 			m_planDir = Path.Combine(m_dir, "CashAndTheCity");
 			m_plan = Path.Combine(m_planDir, "NewFinancePlan.cyridor");
@@ -120,7 +120,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job1_PasswordIsAskedFirstAndOnlyTheRightOneShowsThePlan()
+		public void PasswordIsAskedFirstAndOnlyTheRightOneShowsThePlan()
 		{
 			play("tab prefs\npref lockFile\npref lockFilePassword secret\nmenu save_file\n");
 
@@ -143,7 +143,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job2_SaveSaveAsRenameNewAndOpenThroughTheFileBrowser()
+		public void SaveSaveAsRenameNewAndOpenThroughTheFileBrowser()
 		{
 			string[] s = play("tap addEventButton\ntap income\ntype amountEdit 250\ntap okDetailButton\nmenu save_file\n"
 				+ "menu save_as_file\ntype fileNameText Other.cyridor\ntap fileNameSaveButton\n"
@@ -186,7 +186,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job3_AddEditCopyMoveAndDeleteTransactions()
+		public void AddEditCopyMoveAndDeleteTransactions()
 		{
 			string[] s = play("tap addEventButton\ntype amountEdit 30\ntap okDetailButton\nbutton positive\n"
 				+ "type amountEdit\ntap expense\ntap okDetailButton\nbutton positive\n"
@@ -230,7 +230,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job4_AdjustTheBalanceAndEditAnAdjustment()
+		public void AdjustTheBalanceAndEditAnAdjustment()
 		{
 			string[] s = play("tap adjustBalanceButton\ntype balanceEdit\ntap okDetailButton\nbutton positive\ntype balanceEdit 500\ntap okDetailButton\n"
 				+ "pick eventListView 0\ntype balanceEdit 300\ntap dateBtn\ndate " + day(-2) + "\ntap okDetailButton\n");
@@ -247,7 +247,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job5_AddEditAndDeleteARecurrentTransaction()
+		public void AddEditAndDeleteARecurrentTransaction()
 		{
 			// From the Sunday two weeks before the next one, Mondays and Wednesdays, six times: the
 			// first ones are past, the last ones future.
@@ -293,7 +293,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job6_TheFilterNarrowsTheEventList()
+		public void TheFilterNarrowsTheEventList()
 		{
 			string[] s = play(s_threeEvents + "menu filter_events\ntap useTheFilterCheckBox\ntype searchTextEdit Lunch\ntap okDetailButton\n"
 				+ "menu filter_events\ntype searchTextEdit\ntap showExpensesCheckBox\ntap incomesTypeButton\nitem 0\nbutton positive\ntap okDetailButton\n"
@@ -325,7 +325,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job7_StatisticsFollowTheirSettingsAndAreRecalculatedOnEntry()
+		public void StatisticsFollowTheirSettingsAndAreRecalculatedOnEntry()
 		{
 			string[] s = play(s_threeEvents + "tab stats\nmenu\nmenu stat_settings\ntap fromJanCheckBox\ntap fromTodayCheckBox\n"
 				+ "tap expensesTypeButton\nitem 1\nbutton positive\ntap okDetailButton\n"
@@ -347,7 +347,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job8_PreferencesDecimalsLanguagePasswordAndTypes()
+		public void PreferencesDecimalsLanguagePasswordAndTypes()
 		{
 			string[] s = play("tab prefs\npref decimalPlaces 2\npref language RU\npref income_types\n"
 				+ "tap prefsETValuesActAddButton\ntype dialog Bonus\nbutton positive\npick prefsEventTypesActListView 0\ntype dialog Wage\nbutton positive\nback\n"
@@ -373,7 +373,7 @@ namespace Android.Tests
 		}
 
 		[Fact]
-		public void Job9_AboutAndBackWithUnsavedChanges()
+		public void AboutAndBackWithUnsavedChanges()
 		{
 			string[] s = play("menu\nmenu about\nbutton positive\nmenu new_file\nmenu about\nbutton positive\n"
 				+ "tap addEventButton\ntap income\ntype amountEdit 5\ntap okDetailButton\nmenu save_file\n"
