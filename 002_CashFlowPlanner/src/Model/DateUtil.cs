@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using System.Globalization;
 
 using CashFlowPlanner.Utils;
 
@@ -214,9 +213,7 @@ public static int GetPeriodsBetween(DateTime i_from, DateTime i_to, CFPeriod i_p
 
 public static string GetWeekDayShort(DateTime i_date)
 {
-	DateTimeFormatInfo dfi = Thread.CurrentThread.CurrentCulture.DateTimeFormat;
-
-	return dfi.AbbreviatedDayNames[(int)i_date.DayOfWeek];
+	return Thread.CurrentThread.CurrentCulture.DateTimeFormat.AbbreviatedDayNames[(int)i_date.DayOfWeek];
 }
 
 
@@ -233,9 +230,7 @@ public static double GetMonthsBetween(DateTime i_from, DateTime i_to)
 	int ndays = i_to.Day - i_from.Day;
 	
 	// Days loose their meaning because we don't count 30 days a month
-	double res = (double)(12*nyears + nmonths + ndays/30);
-
-	return res;
+	return 12*nyears + nmonths + ndays/30;
 }
 
 
@@ -249,9 +244,7 @@ public static double GetWeeksBetween(DateTime i_from, DateTime i_to)
 	// gives 52.2 + (8-359)/7, which is about 2.06.
 	double ndays = i_to.DayOfYear - i_from.DayOfYear;
 	
-	double res = 52.2*nyears + ndays/7;
-
-	return res;
+	return 52.2*nyears + ndays/7;
 }
 
 
@@ -260,8 +253,7 @@ public static double GetWeeksBetween(DateTime i_from, DateTime i_to)
 
 public static string Date2Str(DateTime i_date)
 {
-	string dateStr = i_date.ToString("d");
-	return dateStr;
+	return i_date.ToString("d");
 }
 
 
@@ -305,8 +297,7 @@ public static int DayOfWeek2Int(DayOfWeek dow)
 	int beginofWeek = (int)Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
 	// Gives the position within the week relative to the culture's first day. When the week starts
 	// on Monday, Sunday maps to 6.
-	int num = (thisDay >= beginofWeek) ? thisDay - beginofWeek : thisDay - beginofWeek + 7;
-	return num;
+	return (thisDay >= beginofWeek) ? thisDay - beginofWeek : thisDay - beginofWeek + 7;
 }
 
 //-------------------------------------------------

@@ -42,7 +42,7 @@ public int Percent
 			return 0;
 
 		// The result is rounded, so the percentages in a list may add up to 99 or 101.
-		return (int)Math.Round((double)this.Sum * 100 / m_ParentListStats.Sum);
+		return (int)Math.Round(this.Sum * 100 / m_ParentListStats.Sum);
 	}
 }
 
@@ -65,7 +65,7 @@ public int AvgPerMonth
 		if (Math.Abs(months) < 0.03) // if days time interval, get 0 months
 			return 0;
 
-		return (int)Math.Round((double)Sum / months);
+		return (int)Math.Round(Sum / months);
 	}
 }
 
@@ -80,7 +80,7 @@ public int AvgPerWeek
 		if (Math.Abs(weeks) < 0.1) // if days time interval, get 0 weeks
 			return 0;
 
-		return (int)Math.Round((double)Sum / weeks);
+		return (int)Math.Round(Sum / weeks);
 	}
 }
 

@@ -166,8 +166,7 @@ namespace CashFlowPlanner.Utils
 
 		public static string GetWeekDayShort (DateTime i_date) 
 		{
-			System.Globalization.DateTimeFormatInfo dtf = System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat;
-			return dtf.AbbreviatedDayNames[(int)i_date.DayOfWeek];
+			return System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.AbbreviatedDayNames[(int)i_date.DayOfWeek];
 		}
 
 		public static double GetMonthsBetween (DateTime i_from, DateTime i_to) 
@@ -178,9 +177,7 @@ namespace CashFlowPlanner.Utils
 
 			// Approximates the day part at 30 days per month, e.g. Jan 10 to Mar 25 gives 2 +
 			// 15/30 = 2.5.
-			double monthsDiff = 12 * yearDiff + monthDiff + dayDiff / 30.0;
-
-			return monthsDiff;
+			return 12 * yearDiff + monthDiff + dayDiff / 30.0;
 		}
 
 		public static double GetWeeksBetween (DateTime i_from, DateTime i_to) 
@@ -189,9 +186,7 @@ namespace CashFlowPlanner.Utils
 			double doyDiff = i_to.DayOfYear - i_from.DayOfYear;
 
 			// week = 7 days = 7 * 24 hrs
-			double weekDiff = ((52.2) * yearDiff + doyDiff / 7);
-
-			return weekDiff;
+			return ((52.2) * yearDiff + doyDiff / 7);
 		}
 
 		public static string Date2Str (DateTime i_date)
@@ -226,8 +221,7 @@ namespace CashFlowPlanner.Utils
             int iDow = (int)dow; 
             int iFowDow = (int)Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
 
-            int i = (iFowDow <= iDow) ? iDow - iFowDow : iDow - iFowDow + 7;
-			return i;
+            return (iFowDow <= iDow) ? iDow - iFowDow : iDow - iFowDow + 7;
 		}
 		/// <summary>
 		/// Inverse of DayOfWeek2Int; num must be 0 to 6.

@@ -93,13 +93,9 @@ public string MonthStr
 {
 	get
 	{
-		string str;
-
 		// MonthNum is 1-based while the culture's name array is 0-based, which is why one is
 		// subtracted.
-		str = Thread.CurrentThread.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames[MonthNum - 1] + ", " + Year;
-
-		return str;
+		return Thread.CurrentThread.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames[MonthNum - 1] + ", " + Year;
 	}
 }
 
@@ -111,11 +107,7 @@ public string MonthStrLong
 {
 	get
 	{
-		string str;
-
-		str = Thread.CurrentThread.CurrentCulture.DateTimeFormat.MonthNames[MonthNum - 1] + ", " + Year;
-
-		return str;
+		return Thread.CurrentThread.CurrentCulture.DateTimeFormat.MonthNames[MonthNum - 1] + ", " + Year;
 	}
 }
 
@@ -143,9 +135,7 @@ public static int GetMonthsBetween( MonthYear my1, MonthYear my2 )
 {
 	// Gives a signed count of month steps. From March 2020 to February 2021 this is 12*1 + (2-3) =
 	// 11, and the result is negative when my2 comes before my1.
-	int months = (my2.Year - my1.Year) * 12 + (my2.MonthNum - my1.MonthNum);
-
-	return months;
+	return (my2.Year - my1.Year) * 12 + (my2.MonthNum - my1.MonthNum);
 } // GetMonthsBetween
 
 
