@@ -133,25 +133,25 @@ namespace CashFlowPlanner.Model {
 	/// edited one lists its existing and passed entries, then the removal and the re-creation.
 	/// </summary>
 	public static string GetCorrectDetails(CFRecurrent i_original, CFRecurrent i_edited, bool i_onlyFuture, bool i_delete) {
-	    int num;
+	    int count;
 	    string dates;
 	    double amount;
 	    if (i_original == null) {
-		i_edited.PreviewPropagateInsert(out num, out dates, out amount, i_onlyFuture, 12);
-		return detailsLine(CultResources.STR_Rec_EventsToCreate, num, dates, amount);
+		i_edited.PreviewPropagateInsert(out count, out dates, out amount, i_onlyFuture, 12);
+		return detailsLine(CultResources.STR_Rec_EventsToCreate, count, dates, amount);
 	    }
-	    i_original.PreviewAllEvents(out num, out dates, out amount, 2);
-	    string details = detailsLine(CultResources.STR_Rec_CreatedEvents, num, dates, amount);
-	    i_original.PreviewPassedEvents(out num, out dates, out amount, 2);
-	    details += detailsLine(CultResources.STR_Rec_PassedEvents, num, dates, amount);
-	    i_original.PreviewPropagateRemove(out num, out dates, out amount, i_onlyFuture, 2);
-	    details += detailsLine(CultResources.STR_Rec_EventsToDiscard, num, dates, amount);
-	    i_edited.PreviewPropagateInsert(out num, out dates, out amount, i_onlyFuture, 2);
-	    return details + detailsLine(CultResources.STR_Rec_EventsToReCreate, num, dates, amount);
+	    i_original.PreviewAllEvents(out count, out dates, out amount, 2);
+	    string details = detailsLine(CultResources.STR_Rec_CreatedEvents, count, dates, amount);
+	    i_original.PreviewPassedEvents(out count, out dates, out amount, 2);
+	    details += detailsLine(CultResources.STR_Rec_PassedEvents, count, dates, amount);
+	    i_original.PreviewPropagateRemove(out count, out dates, out amount, i_onlyFuture, 2);
+	    details += detailsLine(CultResources.STR_Rec_EventsToDiscard, count, dates, amount);
+	    i_edited.PreviewPropagateInsert(out count, out dates, out amount, i_onlyFuture, 2);
+	    return details + detailsLine(CultResources.STR_Rec_EventsToReCreate, count, dates, amount);
 	}
 
-	private static string detailsLine(string i_firstPhrase, int i_num, string i_dates, double i_amount) {
-	    return String.Format(CultResources.STR_Rec_DetailsFormat, i_firstPhrase, i_num, i_dates, i_amount) + Environment.NewLine;
+	private static string detailsLine(string i_firstPhrase, int i_count, string i_dates, double i_amount) {
+	    return String.Format(CultResources.STR_Rec_DetailsFormat, i_firstPhrase, i_count, i_dates, i_amount) + Environment.NewLine;
 	}
 
     }

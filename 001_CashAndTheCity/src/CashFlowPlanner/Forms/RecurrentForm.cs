@@ -262,27 +262,27 @@ namespace CashFlowPlanner.Forms
         /// </summary>
         private void addDetailsLine(previewType i_Type, string i_firstPhrase, int i_maxDates=2)
         {
-            int num = 0;
+            int count = 0;
             string dates = "";
             double amount = 0d;
 
             switch (i_Type)
             {
                 case previewType.Created:
-                    m_Event.PreviewAllEvents(out num, out dates, out amount, i_maxDates);
+                    m_Event.PreviewAllEvents(out count, out dates, out amount, i_maxDates);
                     break;
                 case previewType.Passed:
-                    m_Event.PreviewPassedEvents(out num, out dates, out amount, i_maxDates);
+                    m_Event.PreviewPassedEvents(out count, out dates, out amount, i_maxDates);
                     break;
                 case previewType.Remove:
-                    m_Event.PreviewPropagateRemove(out num, out dates, out amount, this.OnlyFutureRB.Checked, i_maxDates);
+                    m_Event.PreviewPropagateRemove(out count, out dates, out amount, this.OnlyFutureRB.Checked, i_maxDates);
                     break;
                 case previewType.Insert:
-                    m_EventChecker.PreviewPropagateInsert(out num, out dates, out amount, this.OnlyFutureRB.Checked, i_maxDates);
+                    m_EventChecker.PreviewPropagateInsert(out count, out dates, out amount, this.OnlyFutureRB.Checked, i_maxDates);
                     break;
             }
             this.DetailsBox.Text += String.Format(CultResources.STR_Rec_DetailsFormat,
-                i_firstPhrase, num, dates, amount) + Environment.NewLine;
+                i_firstPhrase, count, dates, amount) + Environment.NewLine;
         }
 
         private void SomeControl_DataChanged(object sender, EventArgs e)
