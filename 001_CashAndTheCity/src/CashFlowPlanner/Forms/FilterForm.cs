@@ -355,7 +355,7 @@ namespace CashFlowPlanner.Forms
 				{
 					// Removal is keyed by the node text, which addEventTypeNode sets to the type
 					// name.
-					m_Filter.RemoveEventType(i_dir, (string)node.Text);
+					m_Filter.RemoveEventType(i_dir, node.Text);
 				}
 			}
 		}

@@ -453,7 +453,7 @@ namespace CashFlowPlanner.Forms
                 callEditAdjustBalanceDialog();
             else if (EventsBindingSource.Current is CFEvent)
             {
-                CFRecurrent recurrent = (CFRecurrent)(EventsBindingSource.Current as CFEvent).Recurrent;
+                CFRecurrent recurrent = (EventsBindingSource.Current as CFEvent).Recurrent;
                 // A double-click on the Recurrent cell of a linked event opens the recurrent
                 // dialog. Any other cell, or an unlinked event, opens the event dialog.
                 if (e.ColumnIndex >= 0 && EventsGrid.Columns[e.ColumnIndex].Name == "Recurrent"
@@ -510,8 +510,8 @@ namespace CashFlowPlanner.Forms
         // add event and display
         private void addNewEvent(CFEvent i_event)
         {
-            // add event and index of new position
-            int iAddResult = m_ActiveAccount.AddEvent(i_event, false);
+            // add event
+            m_ActiveAccount.AddEvent(i_event, false);
 
             // reduce Idx if filter is on and line added is filtered
             int idx = m_ActiveAccount.FilteredEvents.IndexOf(i_event);
@@ -651,9 +651,8 @@ namespace CashFlowPlanner.Forms
                 }
                 else
                 {
-                    // Only non-adjuster rows reach this cast. A direction that is neither Expense
-                    // nor Income keeps the default colour.
-                    CFDirection dir = ((CFEventData)anEvent).Direction;
+                    // A direction that is neither Expense nor Income keeps the default colour.
+                    CFDirection dir = anEvent.Direction;
                     if (dir == CFDirection.Expense)
                         e.CellStyle.ForeColor = Color.Red;
                     else if (dir == CFDirection.Income)
@@ -662,9 +661,9 @@ namespace CashFlowPlanner.Forms
             }
             else if (colName == "Amount" || colName == "AmountDouble")
             {
-                // There is no adjuster check here, so every row, adjusters included, must be a
-                // CFEventData. Anything that is not an Expense is shown green.
-                if (((CFEventData)anEvent).Direction == CFDirection.Expense)
+                // There is no adjuster check here, so adjusters are coloured the same way.
+                // Anything that is not an Expense is shown green.
+                if (anEvent.Direction == CFDirection.Expense)
                     e.CellStyle.ForeColor = Color.Red;
                 else
                     e.CellStyle.ForeColor = Color.DarkGreen;
@@ -819,7 +818,7 @@ namespace CashFlowPlanner.Forms
         {
             if (EventsGrid.CurrentRow != null)
             {
-                CFRecurrent rec = (CFRecurrent)(EventsBindingSource.Current as CFEvent).Recurrent;
+                CFRecurrent rec = (EventsBindingSource.Current as CFEvent).Recurrent;
                 if (rec != null)
                     m_TabRecurrentForm.CallEditRecurrentDialog(rec);
             }

@@ -102,9 +102,8 @@ namespace CashFlowPlanner.Forms
 
 		private void confirmAndDeleteRecurrent(CFRecurrent i_rec)
 		{
-			DialogResult answer = MessageBox.Show(CultResources.STR_DeleteSelRecEventQn,
-				CultResources.STR_Confirm, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-			if (answer == DialogResult.OK)
+			if (MessageBox.Show(CultResources.STR_DeleteSelRecEventQn,
+				CultResources.STR_Confirm, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
 			{
 				m_Plan.RemoveRecurrent(i_rec, true);
 				selectRecurrent(null);

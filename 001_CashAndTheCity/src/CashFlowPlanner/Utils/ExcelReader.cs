@@ -89,7 +89,6 @@ namespace CashFlowPlanner.Utils
 
 		private void readCommonColumns( Excel._Worksheet workSheet, int iRow, double amount, CFEventData ev, CFEventTypeList o_typeList )
 		{
-			int iStringColIndex;
 			CFDirection dir;
 			// Adjustments take their direction from the sign of the amount. An amount of 0 counts
 			// as Expense.
@@ -103,8 +102,7 @@ namespace CashFlowPlanner.Utils
 			else
 			{
 				const int iDirColIndex = 2;
-				iStringColIndex = iDirColIndex;
-				string dirStr = getCellAsString( workSheet, iRow, iStringColIndex );
+				string dirStr = getCellAsString( workSheet, iRow, iDirColIndex );
 				// English names, accounting synonyms and the localized names are all accepted.
 				// Anything else stops the import.
 				if ( dirStr == "Income" || dirStr == "Debit" || dirStr == CultResources.STR_Income )
@@ -117,15 +115,13 @@ namespace CashFlowPlanner.Utils
 
 			ev.Direction = dir;
 			const int iTypeColIndex = 3;
-			iStringColIndex = iTypeColIndex;
-			string typeName = getCellAsString( workSheet, iRow, iStringColIndex );
+			string typeName = getCellAsString( workSheet, iRow, iTypeColIndex );
 			if ( typeName == "" )
 				throw new Exception( CultResources.STR_CantImportFromExcel );
 			// Unknown type names create a new type under the row's direction.
 			ev.EventType = o_typeList.GetOrCreateType( dir, typeName );
 			const int iDescColIndex = 4;
-			iStringColIndex = iDescColIndex;
-			ev.Description = getCellAsString( workSheet, iRow, iStringColIndex );
+			ev.Description = getCellAsString( workSheet, iRow, iDescColIndex );
 		}
 
 		private void readRecurrents( CashFlowPlan o_plan, Dictionary<int,int> recurNums )
@@ -145,8 +141,7 @@ namespace CashFlowPlanner.Utils
 				CFRecurrent rec = new CFRecurrent();
 
 				const int iIdIndex = 1;
-				int iIntIndex = iIdIndex;
-				string sID = getCellAsString( workSheet, iRow, iIntIndex );
+				string sID = getCellAsString( workSheet, iRow, iIdIndex );
 				int id;
 				if ( sID != "" )
 				{
@@ -159,20 +154,16 @@ namespace CashFlowPlanner.Utils
 
 
 				const int iAmountIndex = 5;
-				iIntIndex = iAmountIndex;
-				double am = getCellAsDouble( workSheet, iRow, iIntIndex );
+				double am = getCellAsDouble( workSheet, iRow, iAmountIndex );
 				readCommonColumns( workSheet, iRow, am, rec, o_typeList );
 				rec.AmountDouble = am;
 				const int iFirstDateIndex = 6;
-				iIntIndex = iFirstDateIndex;
 				// The date cells must hold numbers. An empty or text cell makes the cast throw.
-				rec.FirstDate = DateTime.FromOADate( (double)( workSheet.Cells[ iRow, iIntIndex ] as Excel.Range ).Value2 );
+				rec.FirstDate = DateTime.FromOADate( (double)( workSheet.Cells[ iRow, iFirstDateIndex ] as Excel.Range ).Value2 );
 				const int iUntilDateIndex = 7;
-				iIntIndex = iUntilDateIndex;
-				rec.UntilDate = DateTime.FromOADate( (double) ( workSheet.Cells[ iRow, iIntIndex ] as Excel.Range ).Value2 );
+				rec.UntilDate = DateTime.FromOADate( (double) ( workSheet.Cells[ iRow, iUntilDateIndex ] as Excel.Range ).Value2 );
 				const int iPeriodIndex = 8;
-				iIntIndex = iPeriodIndex;
-				string period = getCellAsString( workSheet, iRow, iIntIndex );
+				string period = getCellAsString( workSheet, iRow, iPeriodIndex );
 				int periodNum;
 				// The period is the position of the matching name in PeriodUtil.AllValues, cast to
 				// CFPeriod. That order must match the enum.
@@ -212,12 +203,10 @@ namespace CashFlowPlanner.Utils
 					ev = new CFEvent();
 
 				const int iDateIndex = 1;
-				int iIntIndex = iDateIndex;
-				ev.Date = DateTime.FromOADate( (double)( workSheet.Cells[ iRow, iIntIndex ] as Excel.Range ).Value2 );
+				ev.Date = DateTime.FromOADate( (double)( workSheet.Cells[ iRow, iDateIndex ] as Excel.Range ).Value2 );
 
 				const int iRecurIDIndex = 5;
-				iIntIndex = iRecurIDIndex;
-				string recurID = getCellAsString( workSheet, iRow, iIntIndex );
+				string recurID = getCellAsString( workSheet, iRow, iRecurIDIndex );
 				if ( recurID != "" )
 				{
 					int oldRecurID = Math.Abs( Convert.ToInt32( recurID ) );
@@ -235,8 +224,7 @@ namespace CashFlowPlanner.Utils
 				}
 					
 				const int iAmColIndex = 6;
-				iIntIndex = iAmColIndex;
-				double am = getCellAsDouble( workSheet, iRow, iIntIndex );
+				double am = getCellAsDouble( workSheet, iRow, iAmColIndex );
 				readCommonColumns( workSheet, iRow, am, ev, o_typeList );
 				ev.AmountDouble = am;
 
@@ -245,8 +233,7 @@ namespace CashFlowPlanner.Utils
 				if ( ev is CFBalanceAdjuster )
 				{
 					const int iBalColIndex = 7;
-					iIntIndex = iBalColIndex;
-					ev.BalanceDouble = getCellAsDouble( workSheet, iRow, iIntIndex );
+					ev.BalanceDouble = getCellAsDouble( workSheet, iRow, iBalColIndex );
 				}
 
 				mainAccount.AddEvent( ev, false );

@@ -92,7 +92,7 @@ namespace CashFlowPlanner.Utils
 				workSheet.Cells[ row, col++ ] = ev.EventTypeName;
 				workSheet.Cells[ row, col++ ] = ev.Description;
 				if ( ev.IsRecurrent )
-					workSheet.Cells[ row, col++ ] = recurrents.IndexOf( ev.Recurrent as CFRecurrent ) + 1;
+					workSheet.Cells[ row, col++ ] = recurrents.IndexOf( ev.Recurrent ) + 1;
 				else
 					col++;
 				// The same setting decides both amount and balance, so one row never mixes the two
