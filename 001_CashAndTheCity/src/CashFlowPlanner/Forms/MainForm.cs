@@ -509,7 +509,7 @@ namespace CashFlowPlanner.Forms
 			tryOpenFile(sFileName);
 		}
 
-		private delegate void DelegateOpenFile(string s);
+		private delegate void DelegateOpenFile(string fileName);
 
 		private void dropOpenFile(string fileName)
 		{
@@ -903,11 +903,11 @@ namespace CashFlowPlanner.Forms
 
 			if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
-				Array a = (Array)e.Data.GetData(DataFormats.FileDrop);
-				if (a.Length == 1)
+				Array files = (Array)e.Data.GetData(DataFormats.FileDrop);
+				if (files.Length == 1)
 				{
-					string s = a.GetValue(0).ToString();
-					string sExt = System.IO.Path.GetExtension(s);
+					string sFileName = files.GetValue(0).ToString();
+					string sExt = System.IO.Path.GetExtension(sFileName);
 					// The extension must match ".cyridor" exactly, including case, and only a single
 					// dropped file is accepted.
 					if (sExt == AppDocExtension)
@@ -920,14 +920,14 @@ namespace CashFlowPlanner.Forms
 		{
 			try
 			{
-				Array a = (Array)e.Data.GetData(DataFormats.FileDrop);
-				if (a != null)
+				Array files = (Array)e.Data.GetData(DataFormats.FileDrop);
+				if (files != null)
 				{
-					string s = a.GetValue(0).ToString();
+					string sFileName = files.GetValue(0).ToString();
 
-					// This is dropOpenFile(s), but we want to return quickly from the drag'n'drop, to avoid
+					// This is dropOpenFile(sFileName), but we want to return quickly from the drag'n'drop, to avoid
 					//  showing that appearance of the file dragged to the app...
-					BeginInvoke(m_DelegateOpenFile, new Object[] { s });
+					BeginInvoke(m_DelegateOpenFile, new Object[] { sFileName });
 
 					this.Activate();
 				}
