@@ -17,7 +17,7 @@ namespace CashAndTheCity.Activities
 	public class CheckPsw : Activity
 	{
 		protected EditText m_passwordTextEdit;
-		protected Button m_saveButton;
+		protected Button m_okButton;
 		private MessageBox msgBox = new MessageBox();	//helper		
 		
 		protected override void OnCreate (Bundle bundle)
@@ -28,14 +28,14 @@ namespace CashAndTheCity.Activities
 			SetContentView (Resource.Layout.CheckPsw);
 			
 			m_passwordTextEdit = FindViewById<EditText>(Resource.Id.passwordEditText);
-			m_saveButton = FindViewById<Button> (Resource.Id.CheckPswOKButton);
+			m_okButton = FindViewById<Button> (Resource.Id.CheckPswOKButton);
 
-			m_saveButton.Click += delegate {
-				Save ();
+			m_okButton.Click += delegate {
+				CheckPassword ();
 			};
 		}
 		
-		protected void Save()
+		protected void CheckPassword()
 		{
 			String inputPsw = m_passwordTextEdit.Text;
 			

@@ -305,50 +305,49 @@ namespace CashAndTheCity.Activities
         private string m_AppName = "Cash And The City beta";
         private void updatePlanName(string i_planName)
         {
-            string fullName = m_AppName + " - " + i_planName;
-            Title = fullName;
+            Title = m_AppName + " - " + i_planName;
         }
 
         private void createTabs()
         {
-            Intent tab1Intent;
+            Intent tabIntent;
             int accountIndex;
             TabHost.TabSpec spec;
 
             // Create tabs for the TabHost
-            tab1Intent = new Intent(this, typeof(TabEvents));
+            tabIntent = new Intent(this, typeof(TabEvents));
             // IndexOf returns -1 if the main account is not in the Accounts list.
             accountIndex = CashFlowPlan.GetInstance().Accounts.IndexOf(CashFlowPlan.GetInstance().MainAccount);
-            tab1Intent.PutExtra("AccountIndex", accountIndex);
-            tab1Intent.AddFlags(ActivityFlags.NewTask);
+            tabIntent.PutExtra("AccountIndex", accountIndex);
+            tabIntent.AddFlags(ActivityFlags.NewTask);
             spec = TabHost.NewTabSpec("events");
             spec.SetIndicator(Resources.GetString(Resource.String.TabEventsTitle),
                               Resources.GetDrawable(Resource.Drawable.ic_tab_events));
-            spec.SetContent(tab1Intent);
+            spec.SetContent(tabIntent);
             TabHost.AddTab(spec);
 
-            tab1Intent = new Intent(this, typeof(TabRecurrent));
-            tab1Intent.AddFlags(ActivityFlags.NewTask);
+            tabIntent = new Intent(this, typeof(TabRecurrent));
+            tabIntent.AddFlags(ActivityFlags.NewTask);
             spec = TabHost.NewTabSpec("recurrent");
             spec.SetIndicator(Resources.GetString(Resource.String.TabRecurrentTitle),
                               Resources.GetDrawable(Resource.Drawable.ic_tab_recurrent));
-            spec.SetContent(tab1Intent);
+            spec.SetContent(tabIntent);
             TabHost.AddTab(spec);
 
-            tab1Intent = new Intent(this, typeof(TabStats));
-            tab1Intent.AddFlags(ActivityFlags.NewTask);
+            tabIntent = new Intent(this, typeof(TabStats));
+            tabIntent.AddFlags(ActivityFlags.NewTask);
             spec = TabHost.NewTabSpec("stats");
             spec.SetIndicator(Resources.GetString(Resource.String.TabStatsTitle),
                               Resources.GetDrawable(Resource.Drawable.ic_tab_stats));
-            spec.SetContent(tab1Intent);
+            spec.SetContent(tabIntent);
             TabHost.AddTab(spec);
 
-            tab1Intent = new Intent(this, typeof(TabPrefs));
-            tab1Intent.AddFlags(ActivityFlags.NewTask);
+            tabIntent = new Intent(this, typeof(TabPrefs));
+            tabIntent.AddFlags(ActivityFlags.NewTask);
             spec = TabHost.NewTabSpec("prefs");
             spec.SetIndicator(Resources.GetString(Resource.String.TabPrefsTitle),
                               Resources.GetDrawable(Resource.Drawable.ic_tab_prefs));
-            spec.SetContent(tab1Intent);
+            spec.SetContent(tabIntent);
             TabHost.AddTab(spec);
 
             // Tab indices follow the order of the AddTab calls: events 0, recurrent 1, stats 2,
@@ -473,8 +472,7 @@ namespace CashAndTheCity.Activities
                 // Four levels up from the app's external files directory
                 // (<root>/Android/data/<package>/files) gives the external storage root, so the
                 // folder is <root>/CashAndTheCity.
-                string publicDir_Dirs = this.GetExternalFilesDir(null).ParentFile.ParentFile.ParentFile.ParentFile.Path;
-                m_cyridorDataDir =  publicDir_Dirs + "/CashAndTheCity";
+                m_cyridorDataDir =  this.GetExternalFilesDir(null).ParentFile.ParentFile.ParentFile.ParentFile.Path + "/CashAndTheCity";
             }
 
             // An existing entry at this path is accepted as it is, even when it is a file rather
@@ -676,8 +674,7 @@ namespace CashAndTheCity.Activities
 
             // Read errors are not caught here. They propagate to openCATCfile, which shows them in
             // a toast.
-            CashFlowPlan openedPlan = SaverReader.Read(origFilePath);
-            return openedPlan;
+            return SaverReader.Read(origFilePath);
         }
 
         // Returns the cached version if exists
@@ -753,9 +750,9 @@ namespace CashAndTheCity.Activities
         private static string getCacheFilePath(Context context, string origFilePath)
         {
             // Get just the file name without the path
-            string fileNameNoExt = Path.GetFileName(origFilePath);
+            string fileName = Path.GetFileName(origFilePath);
             // Construct and return the path of the cache file
-            return context.GetExternalFilesDir(null).AbsolutePath + "/cache." + fileNameNoExt;
+            return context.GetExternalFilesDir(null).AbsolutePath + "/cache." + fileName;
         }
 
         // Saves the cached version of the working copy of the plan

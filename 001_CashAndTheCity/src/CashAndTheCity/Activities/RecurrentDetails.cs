@@ -204,25 +204,24 @@ namespace CashAndTheCity.Activities
 						weekDaysList = new string[7];
 						for (int i = 0; i < 7; i++) 
 						{
-							int dayNum = DateUtil.DayOfWeek2Int((DayOfWeek) i);
-							weekDaysList[dayNum] = DateUtil.AbbreviatedDayName(i);
+							weekDaysList[DateUtil.DayOfWeek2Int((DayOfWeek) i)] = DateUtil.AbbreviatedDayName(i);
 						}
 					}
 					list = weekDaysList;
 				}
 
-				EventHandler<DialogMultiChoiceClickEventArgs> l = delegate(Object sender, DialogMultiChoiceClickEventArgs args) {
+				EventHandler<DialogMultiChoiceClickEventArgs> dayCheckedHandler = delegate(Object sender, DialogMultiChoiceClickEventArgs args) {
 					m_selectedDays[args.Which] = args.IsChecked;					
 				};
-				m_periodDaysDialog.SetMultiChoiceItems(list, m_selectedDays, l);
+				m_periodDaysDialog.SetMultiChoiceItems(list, m_selectedDays, dayCheckedHandler);
 
 				AlertDialog theDialog = m_periodDaysDialog.Create();
 				theDialog.Show();
 				// The positive button is fetched only after Show, since it exists only then; the
 				// click handler is attached so the chosen days are applied before the dialog
 				// closes.
-				Button b = theDialog.GetButton((int) DialogButtonType.Positive);
-				b.Click += delegate(object sender, EventArgs args) {					
+				Button okBtn = theDialog.GetButton((int) DialogButtonType.Positive);
+				okBtn.Click += delegate(object sender, EventArgs args) {					
 					handlePeriodDaysSet();
 					theDialog.Dismiss();
 				};
@@ -350,8 +349,7 @@ namespace CashAndTheCity.Activities
 		private void updateCorrectDetails ()
 		{
 			// The original event (null when new) is passed alongside the edited copy.
-			String details = CFRecurrentBase.GetCorrectDetails (m_Event, m_EventChecker, m_onlyFutureButton.Checked, false);
-			m_DetailsView.Text += details;
+			m_DetailsView.Text += CFRecurrentBase.GetCorrectDetails (m_Event, m_EventChecker, m_onlyFutureButton.Checked, false);
 		}
 
 		[Obsolete]

@@ -114,9 +114,9 @@ namespace CashAndTheCity.Activities
 			// key OnCreate reads.
 			int accIndex = CashFlowPlan.GetInstance().Accounts.IndexOf(m_Account);
 
-            var fileDetails = new Intent(this, typeof(FilterDetails));
-            fileDetails.PutExtra("AccountIndex", accIndex);
-            StartActivity(fileDetails);
+            var filterDetails = new Intent(this, typeof(FilterDetails));
+            filterDetails.PutExtra("AccountIndex", accIndex);
+            StartActivity(filterDetails);
 
 		    updateFilterButton();
 		}
@@ -156,15 +156,15 @@ namespace CashAndTheCity.Activities
 		public override bool OnContextItemSelected(IMenuItem item) 
 		{
 		    var menuInfo = (AdapterView.AdapterContextMenuInfo)item.MenuInfo;
-		    long index = menuInfo.Position;
+		    int index = menuInfo.Position;
             // The menu position indexes FilteredEvents. The event is stored because the delete
             // confirmation callback runs later and needs it.
-            m_selectedEvent = m_Account.FilteredEvents[(int)index];
+            m_selectedEvent = m_Account.FilteredEvents[index];
 
 		    switch(item.ItemId)
 		    {
 		        case Resource.Id.menu_edit_this:
-                    editEvent((int)index);
+                    editEvent(index);
                     return true;
 
                 case Resource.Id.menu_edit_recurrent:
@@ -180,7 +180,7 @@ namespace CashAndTheCity.Activities
                     return true;
 
                 case Resource.Id.menu_copy:
-                    createCopyFor((int)index);
+                    createCopyFor(index);
                     return true;
 
                 case Resource.Id.menu_delete:
@@ -199,20 +199,20 @@ namespace CashAndTheCity.Activities
         /// </summary>
         public void CreateNewEvent(int eventToCopyIndex = -1)
         {
-            var fileDetails = new Intent(this, typeof(EventDetails));
-            fileDetails.PutExtra("EventIndex", -1);
-            fileDetails.PutExtra("EventToCopyIndex", eventToCopyIndex);
-            StartActivityForResult(fileDetails, 0);
+            var eventDetails = new Intent(this, typeof(EventDetails));
+            eventDetails.PutExtra("EventIndex", -1);
+            eventDetails.PutExtra("EventToCopyIndex", eventToCopyIndex);
+            StartActivityForResult(eventDetails, 0);
         }
 
         public void CreateBalanceAdjuster()
         {
             // EventIndex -1 creates a new adjuster. The current balance is passed so the editor
             // can start from it.
-            var fileDetails = new Intent(this, typeof(AdjustBalanceDetails));
-            fileDetails.PutExtra("EventIndex", -1);
-            fileDetails.PutExtra("CurrentBalance", m_Account.CurrentBalanceDouble);
-            StartActivityForResult(fileDetails, 0);
+            var adjustBalanceDetails = new Intent(this, typeof(AdjustBalanceDetails));
+            adjustBalanceDetails.PutExtra("EventIndex", -1);
+            adjustBalanceDetails.PutExtra("CurrentBalance", m_Account.CurrentBalanceDouble);
+            StartActivityForResult(adjustBalanceDetails, 0);
         }
         
 
@@ -241,16 +241,16 @@ namespace CashAndTheCity.Activities
             CFEvent ev = m_Account.FilteredEvents[eventIndex];
             m_selectedEvent = ev;
 
-            Intent fileDetails;
+            Intent eventDetails;
 		    // Balance adjusters have their own editor. All other events use EventDetails.
 		    if (ev is CFBalanceAdjuster)
-                fileDetails = new Intent(this, typeof(AdjustBalanceDetails));
+                eventDetails = new Intent(this, typeof(AdjustBalanceDetails));
             else
-                fileDetails = new Intent(this, typeof(EventDetails));
+                eventDetails = new Intent(this, typeof(EventDetails));
 
-            fileDetails.PutExtra("EventIndex", eventIndex);
+            eventDetails.PutExtra("EventIndex", eventIndex);
             // Started without a result, so no NewEventIndex comes back from this edit.
-            StartActivity(fileDetails);
+            StartActivity(eventDetails);
 
 
 		    // StartActivity returns before the editor runs, so this is the event's filtered
@@ -271,9 +271,9 @@ namespace CashAndTheCity.Activities
             // list.
             int eventIndex = CashFlowPlan.GetInstance().RecurrentEvents.IndexOf(anEvent.Recurrent);
 
-            var fileDetails = new Intent(this, typeof(RecurrentDetails));
-            fileDetails.PutExtra("EventIndex", eventIndex);
-            StartActivity(fileDetails);
+            var recurrentDetails = new Intent(this, typeof(RecurrentDetails));
+            recurrentDetails.PutExtra("EventIndex", eventIndex);
+            StartActivity(recurrentDetails);
 		}
 
 		private void moveUp(CFEvent anEvent)			

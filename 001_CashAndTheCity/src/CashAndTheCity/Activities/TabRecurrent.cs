@@ -121,14 +121,14 @@ namespace CashAndTheCity.Activities
 		public override bool OnContextItemSelected(IMenuItem item) 
 		{
 		    var menuInfo = (AdapterView.AdapterContextMenuInfo)item.MenuInfo;
-		    long index = menuInfo.Position;
+		    int index = menuInfo.Position;
             // The menu position indexes RecurrentEvents directly, with no filter in between.
-            m_selectedEvent = CashFlowPlan.GetInstance().RecurrentEvents[(int)index];
+            m_selectedEvent = CashFlowPlan.GetInstance().RecurrentEvents[index];
 
 		    switch(item.ItemId)
 		    {
                 case Resource.Id.menu_editthis:
-                    editRecurrent((int)index);
+                    editRecurrent(index);
                     return true;
 
 		        case Resource.Id.menu_delete:
@@ -174,11 +174,11 @@ namespace CashAndTheCity.Activities
             CFRecurrent ev = CashFlowPlan.GetInstance().RecurrentEvents[eventIndex];
             m_selectedEvent = ev;
 
-            Intent fileDetails;
-            fileDetails = new Intent(this, typeof(RecurrentDetails));
+            Intent recurrentDetails;
+            recurrentDetails = new Intent(this, typeof(RecurrentDetails));
 
-            fileDetails.PutExtra("EventIndex", eventIndex);
-            StartActivity(fileDetails);
+            recurrentDetails.PutExtra("EventIndex", eventIndex);
+            StartActivity(recurrentDetails);
 
 
 		    // Looked up again by identity. The list scrolls only when the event now sits at

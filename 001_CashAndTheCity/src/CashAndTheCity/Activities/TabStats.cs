@@ -146,14 +146,14 @@ namespace CashAndTheCity.Activities
                 if(maxSum < stats.Sum)
                     maxSum = stats.Sum;
 
-                BarModel model1 = new BarModel();
-                model1.Value = (float)stats.Sum;
-                model1.Color = brushColor;
+                BarModel model = new BarModel();
+                model.Value = (float)stats.Sum;
+                model.Color = brushColor;
                 // Thousands separators with no decimals. For example, 1234567.8 shows as 1,234,568
                 // where the culture uses commas.
-                model1.Legend = String.Format("{0:###,###,###,##0}", stats.Sum);
-                model1.ValueCaption = stats.EventName;
-                bars.Add(model1);
+                model.Legend = String.Format("{0:###,###,###,##0}", stats.Sum);
+                model.ValueCaption = stats.EventName;
+                bars.Add(model);
 			}
 
             return maxSum;

@@ -70,12 +70,12 @@ namespace CashAndTheCity.Helpers
         {
             // prepare lists of event types to display
              var eventTypes = m_filter.EventTypeList.EventTypes(dir);
-             var array = new string[eventTypes.Count];
+             var eventTypeNames = new string[eventTypes.Count];
              var markedItems = new bool[eventTypes.Count];
              for (int i = 0; i < eventTypes.Count; i++)
             {
                 CFEventType et = eventTypes[i];
-                array[i] = et.Name;
+                eventTypeNames[i] = et.Name;
                 // Selection is matched by name, so two event types with the same name show as
                 // checked together.
                 markedItems[i] = selectedItems.ContainsKey(et.Name);
@@ -101,10 +101,9 @@ namespace CashAndTheCity.Helpers
                     }
                 }
             });
-            chooseEventTypesDialog.SetMultiChoiceItems(array, markedItems, multiChoiceclickHandler);
+            chooseEventTypesDialog.SetMultiChoiceItems(eventTypeNames, markedItems, multiChoiceclickHandler);
             chooseEventTypesDialog.SetPositiveButton("OK", okClicked);
-            var d = chooseEventTypesDialog.Create();
-            d.Show();
+            chooseEventTypesDialog.Create().Show();
         }
 
         /// <summary>
@@ -143,9 +142,8 @@ namespace CashAndTheCity.Helpers
             // dictionary would invalidate the enumerator.
             List<string> removables = new List<string>();
 
-            foreach (var entry in currentSelTypes.Keys)
+            foreach (var key in currentSelTypes.Keys)
             {
-                var key = entry;
                 if (!selectedItems.ContainsKey(key))
                     removables.Add(key);
             }
