@@ -114,6 +114,11 @@ namespace Android
 			public const int SimpleSpinnerItem = 1;
 			public const int SimpleSpinnerDropDownItem = 2;
 		}
+
+		public class Attribute
+		{
+			public const int DialogIcon = 16843252;
+		}
 	}
 }
 

@@ -193,7 +193,7 @@ namespace CashAndTheCity.Activities
             // The builder is made once and reused. Each Show call creates a new dialog from it.
             if (confirmDeleteDlg == null) {
                 confirmDeleteDlg = new AlertDialog.Builder(this);
-			    confirmDeleteDlg.SetIcon(16843252);
+			    confirmDeleteDlg.SetIcon(Android.Resource.Attribute.DialogIcon);
 			    confirmDeleteDlg.SetTitle(FlowRes.Str(FlowResource.String.STR_Confirm));
 			    confirmDeleteDlg.SetMessage(FlowRes.Str(FlowResource.String.STR_DeleteSelRecEventQn));
 			    confirmDeleteDlg.SetPositiveButton("Yes", ConfirmDeleteClicked);

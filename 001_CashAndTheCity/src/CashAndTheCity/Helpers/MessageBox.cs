@@ -28,8 +28,7 @@ namespace CashAndTheCity.Helpers
 		private AlertDialog.Builder createMsgBox( Context context )
 		{
 			AlertDialog.Builder box = new AlertDialog.Builder( context );
-			// Numeric icon resource id passed straight to SetIcon; its meaning is not shown here.
-			box.SetIcon( 16843252 );
+			box.SetIcon( Android.Resource.Attribute.DialogIcon );
 			box.SetCancelable( true );
 			return box;
 		}
